@@ -1,11 +1,7 @@
 namespace VelreRia.Models;
 
-public class AppTile
+public partial class AppTile
 {
-    public int Id
-    {
-        get; set;
-    }
     public string TileName { get; set; } = string.Empty;
     public string Description
     {

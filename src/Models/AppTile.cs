@@ -6,7 +6,7 @@ using Microsoft.UI.Xaml.Media;
 
 namespace VelreRia.Models;
 
-public class AppTile : INotifyPropertyChanged
+public partial class AppTile : INotifyPropertyChanged
 {
     private ImageSource? _tileBackgroundImage;
     private ImageSource? _tileIconImage;

@@ -227,7 +227,9 @@ public class UpdateProgress
     {
         get; set;
     }
-    public UpdateStatus Status { get; set; } = UpdateStatus.Idle;
+    public int Percentage { get; set; }
+    public string Status { get; set; } = "";
+    public TimeSpan EstimatedTimeRemaining { get; set; }
     public Exception? Error
     {
         get; set;
@@ -242,6 +244,10 @@ public class UpdateProgress
 
 public class UpdateCheckResult
 {
+    public bool HasUpdate { get; set; }
+    public string CurrentVersion { get; set; } = "";
+    public string? AvailableVersion { get; set; }
+    public DateTime CheckTime { get; set; }
     public bool IsUpdateAvailable
     {
         get; set;
@@ -258,4 +264,12 @@ public class UpdateCheckResult
     {
         get; set;
     }
+}
+
+public class NightModeConfig
+{
+}
+
+public class FormattedCaptionConfig
+{
 }

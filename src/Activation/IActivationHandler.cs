@@ -1,0 +1,8 @@
+namespace VelreRia.Activation;
+
+public interface IActivationHandler
+{
+    bool CanHandle(object args);
+
+    Task HandleAsync(object args);
+}

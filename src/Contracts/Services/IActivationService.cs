@@ -1,0 +1,6 @@
+namespace VelreRia.Contracts.Services;
+
+public interface IActivationService
+{
+    Task ActivateAsync(object activationArgs);
+}

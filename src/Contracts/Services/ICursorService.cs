@@ -1,0 +1,5 @@
+namespace VelreRia.Contracts.Services;
+
+public interface ICursorService
+{
+}

@@ -1,0 +1,10 @@
+namespace VelreRia.Contracts.Services;
+
+public interface IFirstTimeSetupService
+{
+    Task<bool> IsFirstTimeSetupAsync();
+
+    Task PerformFirstTimeSetupAsync();
+
+    Task ResetFirstTimeSetupAsync();
+}

@@ -1,0 +1,8 @@
+using VelreRia.Core.Models;
+
+namespace VelreRia.Core.Contracts.Services;
+
+public interface ISampleDataService
+{
+    Task<IEnumerable<SampleOrder>> GetGridDataAsync();
+}

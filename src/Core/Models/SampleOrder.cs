@@ -1,0 +1,5 @@
+namespace VelreRia.Core.Models;
+
+public class SampleOrder
+{
+}

@@ -1,0 +1,7 @@
+using VelreRia.Contracts.Services;
+
+namespace VelreRia.Services;
+
+public class CursorService : ICursorService
+{
+}

@@ -1,0 +1,10 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+
+namespace VelreRia.ViewModels;
+
+public partial class ListDetailsViewModel : ObservableRecipient
+{
+    public ListDetailsViewModel()
+    {
+    }
+}

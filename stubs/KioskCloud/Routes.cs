@@ -1,0 +1,273 @@
+// Stand-in for the kiosk vendor's cloud services: the HTTP routes the app calls. The account API
+// (device code pairing, tokens, kiosk data, unpair), the pairing portal, file serving for the
+// content and update blob storage, and the IoT Hub service REST routes. Every answer is computed
+// from the request, cloud.json and the in-memory state.
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.StaticFiles;
+
+namespace KioskCloud;
+
+public static class Routes
+{
+    static IResult Error(int status, string error) => Results.Json(new { error }, statusCode: status);
+
+    static async Task<JsonObject> Body(HttpRequest req)
+    {
+        try { return await JsonNode.ParseAsync(req.Body) as JsonObject ?? []; }
+        catch (JsonException) { return []; }
+    }
+
+    static string Str(JsonObject o, string name) =>
+        o[name] is JsonValue v && v.TryGetValue<string>(out var s) ? s : "";
+
+    static string Claim(JsonObject claims, string name) => claims[name]?.ToString() ?? "";
+
+    // ---- api.kioskcloud.example / api.kioskvendor.example ----
+    public static void MapAccountApi(WebApplication app, CloudState state, params string[] hosts)
+    {
+        var api = app.MapGroup("/v1").RequireHost(hosts);
+
+        api.MapPost("/account/device/authorize", async (HttpRequest req) =>
+        {
+            var body = await Body(req);
+            var config = state.Config;
+            var auth = state.Authorize(Str(body, "hardwareFingerprint"), Str(body, "computerName"), Str(body, "operatingSystem"));
+            return Results.Json(new
+            {
+                deviceCode = auth.DeviceCode,
+                userCode = auth.UserCode,
+                verificationUri = config.VerificationUri,
+                verificationUriComplete = $"{config.VerificationUri.TrimEnd('/')}/{auth.UserCode}",
+                expiresIn = config.DeviceCodeExpiresIn,
+                interval = config.DeviceCodeInterval,
+            });
+        });
+
+        api.MapPost("/account/token", async (HttpRequest req) =>
+        {
+            var body = await Body(req);
+            var code = Str(body, "code");
+            if (code == "") return Error(400, "invalid_request");
+            TokenIssue? issue;
+            switch (Str(body, "grantType"))
+            {
+                case "device_code":
+                    (var error, issue) = state.RedeemDeviceCode(code);
+                    if (error != null) return Error(400, error);
+                    break;
+                case "refresh_token":
+                    issue = state.Refresh(code);
+                    if (issue == null) return Error(401, "invalid_grant");
+                    break;
+                default:
+                    return Error(400, "unsupported_grant_type");
+            }
+            return Results.Json(new
+            {
+                token = issue!.Token,
+                refreshToken = issue.RefreshToken,
+                expiration = issue.Expiration,
+                kioskId = issue.Kiosk.Id,
+                instanceId = issue.Instance.Id,
+                kioskName = issue.Kiosk.Name,
+                instanceName = issue.Instance.Name,
+                groupId = issue.Kiosk.GroupId,
+            });
+        });
+
+        api.MapGet("/instances/{instanceId}/kiosks/{kioskId}", (string instanceId, string kioskId, HttpRequest req) =>
+        {
+            var claims = state.ValidateBearer(req.Headers.Authorization);
+            if (claims == null) return Error(401, "invalid_token");
+            if (state.Config.FindKiosk(instanceId, kioskId) is not (var inst, var kiosk)) return Error(404, "kiosk_not_found");
+            if (Claim(claims, "instanceId") != instanceId || Claim(claims, "kioskId") != kioskId) return Error(401, "invalid_token");
+            var group = inst.Groups.FirstOrDefault(g => g.Id == kiosk.GroupId);
+            return Results.Json(new
+            {
+                idKiosk = kiosk.Id,
+                name = kiosk.Name,
+                idInstance = inst.Id,
+                kiosksGroup = new { idKioskGroup = kiosk.GroupId, name = group?.Name },
+            });
+        });
+
+        api.MapPost("/instances/{instanceId}/kiosks/pairing/unpair", (string instanceId, HttpRequest req) =>
+        {
+            var claims = state.ValidateBearer(req.Headers.Authorization);
+            if (claims == null || Claim(claims, "instanceId") != instanceId) return Error(401, "invalid_token");
+            var kioskId = Claim(claims, "kioskId");
+            var revoked = state.Unpair(instanceId, kioskId);
+            return Results.Json(new { instanceId, kioskId, unpaired = true, revokedSessions = revoked });
+        });
+    }
+
+    // ---- portal.kiosk-vendor.example / portal.kioskvendor.example ----
+    public static void MapPortal(WebApplication app, CloudState state, params string[] hosts)
+    {
+        static IResult Page(int status, string title, string message) => Results.Content(
+            $"<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>{WebUtility.HtmlEncode(title)}</title></head>" +
+            $"<body><h1>{WebUtility.HtmlEncode(title)}</h1><p>{WebUtility.HtmlEncode(message)}</p></body></html>",
+            "text/html; charset=utf-8", statusCode: status);
+
+        IResult Approve(string userCode, HttpRequest req)
+        {
+            if (req.Query["deny"] == "1") return Deny(userCode);
+            var (ok, status, message) = state.Approve(userCode, req.Query["instanceId"], req.Query["kioskId"]);
+            return Page(status, ok ? "Device approved" : "Pairing not possible", message);
+        }
+
+        IResult Deny(string userCode)
+        {
+            var (ok, status, message) = state.Deny(userCode);
+            return Page(status, ok ? "Device denied" : "Pairing not possible", message);
+        }
+
+        IResult Form(HttpRequest req)
+        {
+            if (req.Query["code"].ToString() is { Length: > 0 } code) return Approve(code, req);
+            var pending = state.Pending();
+            var list = string.Concat(pending.Select(a =>
+                $"<li><a href=\"/device/pair/{a.UserCode}\">{a.UserCode}</a> {WebUtility.HtmlEncode(a.ComputerName)}</li>"));
+            return Results.Content(
+                "<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>Pair a device</title></head><body>" +
+                "<h1>Pair a device</h1><form action=\"/device/pair\"><input name=\"code\" placeholder=\"Code\">" +
+                $"<button>Approve</button></form><p>{pending.Count} device(s) waiting.</p><ul>{list}</ul></body></html>",
+                "text/html; charset=utf-8");
+        }
+
+        app.MapGet("/", Form).RequireHost(hosts);
+        var portal = app.MapGroup("/device").RequireHost(hosts);
+        portal.MapGet("/pair", Form);
+        portal.MapGet("/pair/{userCode}", (string userCode, HttpRequest req) => Approve(userCode, req));
+        portal.MapGet("/deny/{userCode}", (string userCode) => Deny(userCode));
+        portal.MapGet("/pending", () => Results.Json(state.Pending().Select(a => new
+        {
+            userCode = a.UserCode,
+            computerName = a.ComputerName,
+            hardwareFingerprint = a.HardwareFingerprint,
+            operatingSystem = a.OperatingSystem,
+            expiresAt = a.ExpiresAt,
+        })));
+    }
+
+    // ---- kiosk-content.example and lanrimex.blob.core.windows.net/kioskapp: files from a folder ----
+    public static void MapFolder(WebApplication app, string host, string prefix, string root)
+    {
+        var types = new FileExtensionContentTypeProvider();
+        types.Mappings[".wpl"] = "application/vnd.ms-wpl";
+        types.Mappings[".db"] = "application/vnd.sqlite3";
+        var rootDir = Path.TrimEndingDirectorySeparator(Path.GetFullPath(root)) + Path.DirectorySeparatorChar;
+        app.MapMethods(prefix + "/{**path}", ["GET", "HEAD"], (string? path) =>
+        {
+            if (string.IsNullOrEmpty(path)) return Results.NotFound();
+            var full = Path.GetFullPath(Path.Combine(rootDir, path));
+            if (!full.StartsWith(rootDir, StringComparison.Ordinal) || !File.Exists(full)) return Results.NotFound();
+            if (!types.TryGetContentType(full, out var type)) type = "application/octet-stream";
+            return Results.File(full, type, lastModified: File.GetLastWriteTimeUtc(full), enableRangeProcessing: true);
+        }).RequireHost(host);
+    }
+
+    // ---- kiosk-hub.example: IoT Hub service REST API (no device ever connects here) ----
+    static readonly JsonSerializerOptions HubJson = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+    public static void MapIoTHub(WebApplication app, CloudState state)
+    {
+        static IResult Hub(int status, object body, string? errorCode = null) => new HubResult(status, JsonSerializer.Serialize(body, HubJson), errorCode);
+
+        static IResult HubError(int status, string errorCode, int number, string message) => Hub(status, new
+        {
+            Message = JsonSerializer.Serialize(new
+            {
+                errorCode = number,
+                trackingId = Guid.NewGuid().ToString("N"),
+                message,
+                timestampUtc = DateTime.UtcNow,
+            }, HubJson),
+            ExceptionMessage = "",
+        }, errorCode);
+
+        static IResult LegacyError(int status, string errorCode, string message) => Hub(status, new
+        {
+            Message = $"ErrorCode:{errorCode};{message}",
+            ExceptionMessage = $"Tracking ID:{Guid.NewGuid():N}-TimeStamp:{DateTime.UtcNow:MM/dd/yyyy HH:mm:ss}",
+        }, errorCode);
+
+        bool Known(string deviceId) => state.Config.Instances.Any(i => i.Kiosks.Any(k => k.Id == deviceId));
+
+        var hub = state.Config.IotHub;
+        var never = new DateTime(1, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        app.MapGet("/devices/{deviceId}", (string deviceId, HttpRequest req) =>
+        {
+            if (!SasValid(state.Config.IotHub, req.Headers.Authorization)) return LegacyError(401, "IotHubUnauthorizedAccess", "Unauthorized");
+            if (!Known(deviceId)) return LegacyError(404, "DeviceNotFound", $"Device {deviceId} not registered on {hub.HostName}");
+            var tag = SHA256.HashData(Encoding.UTF8.GetBytes(hub.HostName + "/" + deviceId));
+            return Hub(200, new
+            {
+                deviceId,
+                generationId = BitConverter.ToUInt64(tag).ToString(),
+                etag = Convert.ToBase64String(tag, 8, 8),
+                connectionState = "Disconnected",
+                status = "enabled",
+                statusReason = (string?)null,
+                connectionStateUpdatedTime = never,
+                statusUpdatedTime = never,
+                lastActivityTime = never,
+                cloudToDeviceMessageCount = 0,
+                authentication = new { type = "sas", symmetricKey = new { primaryKey = (string?)null, secondaryKey = (string?)null } },
+                capabilities = new { iotEdge = false },
+            });
+        }).RequireHost(hub.HostName);
+
+        app.MapPost("/twins/{deviceId}/methods", async (string deviceId, HttpRequest req) =>
+        {
+            if (!SasValid(state.Config.IotHub, req.Headers.Authorization)) return LegacyError(401, "IotHubUnauthorizedAccess", "Unauthorized");
+            var body = await Body(req);
+            var method = Str(body, "methodName");
+            if (method == "") return HubError(400, "ArgumentInvalid", 400004, "The request body must name a methodName.");
+            if (!Known(deviceId)) return HubError(404, "DeviceNotFound", 404001, $"Device {deviceId} not registered on {hub.HostName}");
+            return HubError(404, "DeviceNotOnline", 404103,
+                $"Timed out waiting for device {deviceId} to connect: it is not online or has not subscribed to direct method {method}.");
+        }).RequireHost(hub.HostName);
+    }
+
+    /// <summary>SharedAccessSignature sr=..&amp;sig=..&amp;se=..&amp;skn=..; sig = base64(HMACSHA256(key, urlencode(sr) + "\n" + se)).</summary>
+    static bool SasValid(IoTHubConfig hub, string? header)
+    {
+        const string scheme = "SharedAccessSignature ";
+        if (header == null || !header.StartsWith(scheme, StringComparison.Ordinal)) return false;
+        var fields = new Dictionary<string, string>();
+        foreach (var pair in header[scheme.Length..].Split('&'))
+            if (pair.Split('=', 2) is [var k, var v]) fields[k.Trim()] = v.Trim();
+        if (!fields.TryGetValue("sr", out var srRaw) || !fields.TryGetValue("sig", out var sig) ||
+            !fields.TryGetValue("se", out var se) || fields.GetValueOrDefault("skn") != hub.KeyName) return false;
+        if (!long.TryParse(se, out var expiry) || expiry <= DateTimeOffset.UtcNow.ToUnixTimeSeconds()) return false;
+        var sr = Uri.UnescapeDataString(srRaw);
+        if (!sr.Equals(hub.HostName, StringComparison.OrdinalIgnoreCase) &&
+            !sr.StartsWith(hub.HostName + "/", StringComparison.OrdinalIgnoreCase)) return false;
+        try
+        {
+            var key = Convert.FromBase64String(hub.Key);
+            var given = Convert.FromBase64String(Uri.UnescapeDataString(sig));
+            return new[] { WebUtility.UrlEncode(sr), srRaw }.Any(signed =>
+                CryptographicOperations.FixedTimeEquals(HMACSHA256.HashData(key, Encoding.UTF8.GetBytes(signed + "\n" + se)), given));
+        }
+        catch (FormatException) { return false; }
+    }
+
+    /// <summary>A JSON reply with IoT Hub's iothub-errorcode header when it is an error.</summary>
+    sealed class HubResult(int status, string json, string? errorCode) : IResult
+    {
+        public Task ExecuteAsync(HttpContext ctx)
+        {
+            ctx.Response.StatusCode = status;
+            ctx.Response.ContentType = "application/json; charset=utf-8";
+            if (errorCode != null) ctx.Response.Headers["iothub-errorcode"] = errorCode;
+            return ctx.Response.WriteAsync(json);
+        }
+    }
+}
