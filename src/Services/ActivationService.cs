@@ -69,6 +69,9 @@ public class ActivationService : IActivationService
 
         App.MainWindow.Activate();
         await _themeSelectorService.SetRequestedThemeAsync();
+
+        // The startup sync runs beside the rest of the launch; it decides itself whether to sync.
+        _ = Task.Run(async () => Log.Information("Startup sync finished: {Synced}", await _kioskService.PerformStartupSyncAsync()));
     }
 
     private static void ApplyWindowMode(KioskWindowMode windowMode)

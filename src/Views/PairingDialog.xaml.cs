@@ -294,17 +294,14 @@ public sealed partial class PairingDialog : ContentDialog
                 using (var qrGenerator = new QRCodeGenerator())
                 {
                     var qrCodeData = qrGenerator.CreateQrCode(fullUrl, QRCodeGenerator.ECCLevel.Q);
-                    using (var qrCode = new QRCode(qrCodeData))
+                    // PngByteQRCode gives the PNG that QRCode drew through System.Drawing, on every platform.
+                    using (var qrCode = new PngByteQRCode(qrCodeData))
                     {
                         // The argument is the number of pixels per QR module, so the PNG is much
                         // larger than the 240x240 Image and is scaled down.
-                        using (var bitmap = qrCode.GetGraphic(20))
                         {
-                            // Convert bitmap to byte array
-                            using (var ms = new MemoryStream())
                             {
-                                bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                                byte[] pngBytes = ms.ToArray();
+                                byte[] pngBytes = qrCode.GetGraphic(20);
 
                                 // Create BitmapImage on UI thread
                                 _dispatcherQueue.TryEnqueue(DispatcherQueuePriority.Normal, () =>
