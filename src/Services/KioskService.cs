@@ -184,18 +184,13 @@ public partial class KioskService : IKioskService
                     // Try to parse as success response first
                     try
                     {
-                        // A pending or error body can also deserialize into TokenResponse, just
-                        // with an empty Token. That is why a non-null result without a token is
-                        // counted as a retry rather than a failure.
+                        // A pending or error body also deserializes into TokenResponse, with an
+                        // empty Token, so a result without a token is read below as an error
+                        // response.
                         var successResponse = JsonSerializer.Deserialize<TokenResponse>(rawResponse);
                         if (successResponse != null && !string.IsNullOrEmpty(successResponse.Token))
                         {
                             return successResponse;
-                        }
-                        else if (successResponse != null && string.IsNullOrEmpty(successResponse.Token))
-                        {
-                            attempts++;
-                            continue;
                         }
                     }
                     catch (Exception parseEx)

@@ -1,0 +1,81 @@
+using VelreRia.Services;
+
+namespace VelreRia.Tests;
+
+public class PairingTests
+{
+    [Fact]
+    public async Task DeviceCodeIsPendingUntilApprovedThenThePairingIsStored()
+    {
+        var kioskService = new KioskService(TestProfile.NewSettings());
+        await kioskService.ClearCorruptedPairingDataAsync();
+
+        var code = await kioskService.RequestDeviceCodeAsync("test-fingerprint");
+        Assert.NotNull(code);
+        Assert.False(string.IsNullOrEmpty(code!.UserCode));
+
+        var poll = kioskService.PollForTokenAsync(code.DeviceCode, code.Interval, code.ExpiresIn, CancellationToken.None);
+        await Task.Delay(TimeSpan.FromSeconds(code.Interval * 2.5));
+        Assert.False(poll.IsCompleted);
+
+        await CloudStandIn.ApproveAsync(code.UserCode);
+        var token = await poll;
+        Assert.NotNull(token);
+        Assert.False(string.IsNullOrEmpty(token!.Token));
+        Assert.False(string.IsNullOrEmpty(token.KioskId));
+        Assert.Equal("1001", token.InstanceId);
+        Assert.Equal(10, token.GroupId);
+
+        await CloudStandIn.PairAsync(kioskService);
+        Assert.True(await kioskService.IsPairedAsync());
+        var stored = await new KioskService(TestProfile.NewSettings()).GetPairingDataAsync();
+        Assert.Equal("1001", stored!.InstanceId);
+        Assert.Equal(10, stored.GroupId);
+        Assert.False(string.IsNullOrEmpty(stored.RefreshToken));
+    }
+
+    [Fact]
+    public async Task DeniedCodeEndsThePollWithoutAToken()
+    {
+        var kioskService = new KioskService(TestProfile.NewSettings());
+        var code = await kioskService.RequestDeviceCodeAsync("test-fingerprint");
+        var poll = kioskService.PollForTokenAsync(code!.DeviceCode, code.Interval, code.ExpiresIn, CancellationToken.None);
+
+        await CloudStandIn.ApproveAsync(code.UserCode, deny: true);
+
+        Assert.Null(await poll.WaitAsync(TimeSpan.FromSeconds(30)));
+    }
+
+    [Fact]
+    public async Task ExpiredAccessTokenIsRenewedWithTheRefreshToken()
+    {
+        var kioskService = new KioskService(TestProfile.NewSettings());
+        var pairing = await CloudStandIn.PairAsync(kioskService);
+        pairing.TokenExpiration = DateTime.UtcNow.AddMinutes(-1);
+        await kioskService.SavePairingDataAsync(pairing);
+
+        var token = await LanrimexApiClient.GetApiTokenAsync(kioskService);
+
+        Assert.False(string.IsNullOrEmpty(token));
+        var stored = await kioskService.GetPairingDataAsync();
+        Assert.Equal(token, stored!.AccessToken);
+        Assert.NotEqual(pairing.RefreshToken, stored.RefreshToken);
+        Assert.False(stored.IsTokenExpired);
+        Assert.True(await kioskService.IsPairedAsync());
+    }
+
+    [Fact]
+    public async Task RefreshRefusedWith401MarksThePairingInvalid()
+    {
+        var kioskService = new KioskService(TestProfile.NewSettings());
+        var pairing = await CloudStandIn.PairAsync(kioskService);
+        pairing.TokenExpiration = DateTime.UtcNow.AddMinutes(-1);
+        pairing.RefreshToken = "revoked-" + pairing.RefreshToken;
+        await kioskService.SavePairingDataAsync(pairing);
+
+        Assert.False(await kioskService.IsPairedAsync());
+
+        var stored = await kioskService.GetPairingDataAsync();
+        Assert.False(stored!.IsValid);
+    }
+}
