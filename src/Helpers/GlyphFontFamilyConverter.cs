@@ -1,18 +1,18 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Data;
 using Microsoft.UI.Xaml.Media;
-using VelreRia.Models;
 
 namespace VelreRia.Helpers;
 
 /// <summary>
-/// The font for a tile's icon text: the symbol font for a glyph icon, the text font otherwise.
+/// The font for a tile's icon text from its IsGlyphIcon: the symbol font for a glyph, the text
+/// font otherwise.
 /// </summary>
 public class GlyphFontFamilyConverter : IValueConverter
 {
     public object Convert(object value, Type targetType, object parameter, string language)
     {
-        var resourceKey = value is AppTile { IsGlyphIcon: true } ? "SymbolThemeFontFamily" : "ContentControlThemeFontFamily";
+        var resourceKey = value is true ? "SymbolThemeFontFamily" : "ContentControlThemeFontFamily";
         return Application.Current.Resources.TryGetValue(resourceKey, out var fontFamily) && fontFamily is FontFamily
             ? fontFamily
             : new FontFamily(resourceKey == "SymbolThemeFontFamily" ? "Segoe MDL2 Assets" : "Segoe UI");

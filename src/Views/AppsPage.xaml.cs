@@ -15,4 +15,9 @@ public sealed partial class AppsPage : Page
         ViewModel = App.GetService<AppsViewModel>();
         InitializeComponent();
     }
+
+    private void OnTileClick(object sender, ItemClickEventArgs e)
+    {
+        ViewModel.EditTileCommand.Execute(e.ClickedItem);
+    }
 }
