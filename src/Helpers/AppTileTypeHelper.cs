@@ -12,7 +12,7 @@ namespace VelreRia.Helpers;
 public static class AppTileTypeHelper
 {
     public static TileType? GetTileType(string? type) =>
-        Enum.GetValues<TileType>().Where(t => string.Equals(t.ToString(), type?.Trim(), StringComparison.OrdinalIgnoreCase))
+        Enum.GetValues<TileType>().Where(t => string.Equals(t.ToString(), type, StringComparison.OrdinalIgnoreCase))
             .Select(t => (TileType?)t)
             .FirstOrDefault();
 
