@@ -20,16 +20,18 @@ public class ActivationService : IActivationService
     private readonly IThemeSelectorService _themeSelectorService;
     private readonly INavigationService _navigationService;
     private readonly IKioskService _kioskService;
+    private readonly IAppTileService _appTileService;
     private UIElement? _shell = null;
 
     public ActivationService(ActivationHandler<LaunchActivatedEventArgs> defaultHandler, IEnumerable<IActivationHandler> activationHandlers,
-        IThemeSelectorService themeSelectorService, INavigationService navigationService, IKioskService kioskService)
+        IThemeSelectorService themeSelectorService, INavigationService navigationService, IKioskService kioskService, IAppTileService appTileService)
     {
         _defaultHandler = defaultHandler;
         _activationHandlers = activationHandlers;
         _themeSelectorService = themeSelectorService;
         _navigationService = navigationService;
         _kioskService = kioskService;
+        _appTileService = appTileService;
     }
 
     public async Task ActivateAsync(object activationArgs)
@@ -69,6 +71,9 @@ public class ActivationService : IActivationService
 
         App.MainWindow.Activate();
         await _themeSelectorService.SetRequestedThemeAsync();
+
+        // The local Apps table that every content sync refills.
+        await _appTileService.InitializeDefaultTilesAsync();
 
         // The startup sync runs beside the rest of the launch; it decides itself whether to sync.
         _ = Task.Run(async () => Log.Information("Startup sync finished: {Synced}", await _kioskService.PerformStartupSyncAsync()));
