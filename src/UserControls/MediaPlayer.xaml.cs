@@ -75,8 +75,15 @@ public sealed partial class MediaPlayer : UserControl
             var done = new TaskCompletionSource();
             DispatcherQueue.TryEnqueue(async () =>
             {
-                await RefreshPlaylistAsync();
-                done.SetResult();
+                try
+                {
+                    await RefreshPlaylistAsync();
+                    done.SetResult();
+                }
+                catch (Exception ex)
+                {
+                    done.SetException(ex);
+                }
             });
             await done.Task;
             return;
@@ -196,7 +203,7 @@ public sealed partial class MediaPlayer : UserControl
         }
 
         ShowIdle();
-        if (Settings.LoopPlaylist && _items.Count > 0)
+        if (start && Settings.LoopPlaylist && _items.Count > 0)
         {
             _advanceTimer.Interval = IdleRecheckInterval;
             _advanceTimer.Start();
