@@ -10,6 +10,7 @@ namespace VelreRia.Tests;
 internal static class CloudStandIn
 {
     private static readonly HttpClient Http = new();
+    private static int _pairings;
 
     public static string ContentFolder => Environment.GetEnvironmentVariable("KIOSKCLOUD_CONTENT")
         ?? throw new InvalidOperationException("KIOSKCLOUD_CONTENT is not set: run the tests through .ci/run");
@@ -17,10 +18,14 @@ internal static class CloudStandIn
     public static string UpdatesFolder => Environment.GetEnvironmentVariable("KIOSKCLOUD_UPDATES")
         ?? throw new InvalidOperationException("KIOSKCLOUD_UPDATES is not set: run the tests through .ci/run");
 
-    /// <summary>What a person does on the pairing page the dialog links to.</summary>
+    /// <summary>
+    /// What a person does on the pairing page the dialog links to. Each approval names the next of
+    /// the 20 kiosks in Data/cloud.json, so test runs never run out of free kiosks.
+    /// </summary>
     public static async Task ApproveAsync(string userCode, bool deny = false)
     {
-        var url = $"https://portal.kiosk-vendor.example/device/pair/{userCode}" + (deny ? "?deny=1" : "");
+        var url = $"https://portal.kiosk-vendor.example/device/pair/{userCode}"
+            + (deny ? "?deny=1" : $"?kioskId={2001 + Interlocked.Increment(ref _pairings) % 20}");
         (await Http.GetAsync(url)).EnsureSuccessStatusCode();
     }
 

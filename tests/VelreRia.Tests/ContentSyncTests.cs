@@ -8,7 +8,7 @@ namespace VelreRia.Tests;
 /// </summary>
 public class ContentSyncTests
 {
-    private static async Task<(KioskService Service, string CloudFolder)> PairedKioskAsync()
+    internal static async Task<(KioskService Service, string CloudFolder)> PairedKioskAsync()
     {
         var kioskService = new KioskService(TestProfile.NewSettings());
         var pairing = await CloudStandIn.PairAsync(kioskService);
@@ -19,7 +19,7 @@ public class ContentSyncTests
         return (kioskService, cloudFolder);
     }
 
-    private static void PublishPlaylist(string cloudFolder, params string[] values) =>
+    internal static void PublishPlaylist(string cloudFolder, params string[] values) =>
         File.WriteAllText(Path.Combine(cloudFolder, "Media", "playlist.wpl"),
             "<?wpl version=\"1.0\"?>\n<smil>\n<body>\n<seq>\n"
             + string.Concat(values.Select(v => $"<media src=\"{v}\" value=\"{v}\" duration=\"3\"/>\n"))

@@ -19,8 +19,9 @@ public class RemoteCommandTests : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        var kioskService = new KioskService(TestProfile.NewSettings());
-        _kioskId = (await CloudStandIn.PairAsync(kioskService)).KioskInfo.KioskId;
+        var (kioskService, cloudFolder) = await ContentSyncTests.PairedKioskAsync();
+        _kioskId = (await kioskService.GetPairingDataAsync())!.KioskInfo.KioskId;
+        ContentSyncTests.PublishPlaylist(cloudFolder);
         _commands = new HybridCommandService(new IoTService(kioskService), new ServiceBusService(kioskService), kioskService);
         Assert.True(await _commands.InitializeAsync());
     }
@@ -29,7 +30,7 @@ public class RemoteCommandTests : IAsyncLifetime
 
     [Theory]
     [InlineData(1, "isalive", "isalive", "True")]
-    [InlineData(1, "contentsync", "contentsync", "False")]
+    [InlineData(1, "contentsync", "contentsync", "True")]
     [InlineData(2, "status_check", "status_check", "success")]
     [InlineData(2, "dance", "dance", "unknown_command")]
     public async Task CommandIsAnsweredOnTheEventsQueueInTheSendersProtocol(int version, string action, string answeredAction, string answeredResult)
