@@ -15,4 +15,6 @@ public sealed partial class ContentGridPage : Page
         ViewModel = App.GetService<ContentGridViewModel>();
         InitializeComponent();
     }
+
+    private void OnItemClick(object sender, ItemClickEventArgs e) => ViewModel.ItemClickCommand.Execute(e.ClickedItem);
 }

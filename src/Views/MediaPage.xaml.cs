@@ -1,4 +1,5 @@
 using Microsoft.UI.Xaml.Controls;
+using Microsoft.UI.Xaml.Navigation;
 using VelreRia.ViewModels;
 
 namespace VelreRia.Views;
@@ -14,5 +15,12 @@ public sealed partial class MediaPage : Page
     {
         ViewModel = App.GetService<MediaViewModel>();
         InitializeComponent();
+    }
+
+    // Leaving the page stops the video.
+    protected override void OnNavigatedFrom(NavigationEventArgs e)
+    {
+        base.OnNavigatedFrom(e);
+        mpe.MediaPlayer?.Pause();
     }
 }

@@ -1,0 +1,8 @@
+namespace VelreRia.Behaviors;
+
+public enum NavigationViewHeaderMode
+{
+    Always,
+    Never,
+    Minimal
+}
