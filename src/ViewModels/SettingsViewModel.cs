@@ -2429,13 +2429,10 @@ public partial class SettingsViewModel : ObservableRecipient
                 // ECC level Q lets a scanner recover the code with about a quarter of it damaged
                 // or covered.
                 using var qrCodeData = qrGenerator.CreateQrCode(qrData, QRCoder.QRCodeGenerator.ECCLevel.Q);
-                using var qrCode = new QRCoder.QRCode(qrCodeData);
+                // PngByteQRCode gives the PNG that QRCode drew through System.Drawing, on every platform.
+                using var qrCode = new QRCoder.PngByteQRCode(qrCodeData);
                 // Draws 20 pixels per module, so the PNG size grows with the URL length.
-                using var qrImage = qrCode.GetGraphic(20);
-                using var ms = new System.IO.MemoryStream();
-
-                qrImage.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                var pngBytes = ms.ToArray();
+                var pngBytes = qrCode.GetGraphic(20);
 
                 // Dispatch back onto UI thread, but don't await the dispatcher continuation.
                 // This avoids the "Unexpected current frame at Run" error on resume.
