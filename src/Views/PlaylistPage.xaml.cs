@@ -15,4 +15,21 @@ public sealed partial class PlaylistPage : Page
         ViewModel = App.GetService<PlaylistViewModel>();
         InitializeComponent();
     }
+
+    public static string FormatKind(bool isVideo, bool isImage, string? programmaticCode) =>
+        isVideo ? "Video" : isImage ? "Image" : $"Programmatic {programmaticCode}".Trim();
+
+    public static string FormatDuration(TimeSpan duration) => duration.ToString(@"hh\:mm\:ss");
+
+    public static string FormatSchedule(bool hasDateTimeScheduling, DateTime? fromDate, DateTime? toDate, TimeSpan? fromTime, TimeSpan? toTime)
+    {
+        if (!hasDateTimeScheduling)
+        {
+            return "Always";
+        }
+
+        var dates = $"{fromDate:yyyy-MM-dd} – {toDate:yyyy-MM-dd}";
+        var times = $"{fromTime:hh\\:mm} – {toTime:hh\\:mm}";
+        return $"{dates}, {times}";
+    }
 }

@@ -14,5 +14,7 @@ public sealed partial class WebViewPage : Page
     {
         ViewModel = App.GetService<WebViewViewModel>();
         InitializeComponent();
+
+        ViewModel.WebViewService.Initialize(WebView);
     }
 }
