@@ -89,8 +89,7 @@ public class ActivationService : IActivationService
             }
             else
             {
-                App.MainWindow.Width = 1280;
-                App.MainWindow.Height = 800;
+                App.MainWindow.AppWindow.Resize(new Windows.Graphics.SizeInt32(1280, 800));
             }
         }
         catch (Exception ex)
