@@ -5,6 +5,4 @@ public interface IFirstTimeSetupService
     Task<bool> IsFirstTimeSetupAsync();
 
     Task PerformFirstTimeSetupAsync();
-
-    Task ResetFirstTimeSetupAsync();
 }
