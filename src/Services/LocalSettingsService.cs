@@ -1,15 +1,16 @@
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using Microsoft.Extensions.Options;
+using Microsoft.Extensions.Configuration;
 using VelreRia.Contracts.Services;
 using VelreRia.Models;
 
 namespace VelreRia.Services;
 
 /// <summary>
-/// Keeps the settings as one JSON object in a file under LocalApplicationData/VelreRia. A missing
-/// key reads as default; saving null removes the key. The key "__ALL_SETTINGS__" reads the whole
-/// object.
+/// Keeps the settings as one JSON object in a file under LocalApplicationData, in the folder and
+/// file that the LocalSettingsOptions section of appsettings.json names (VelreRia/ApplicationData,
+/// LocalSettings.json). A missing key reads as default; saving null removes the key. The key
+/// "__ALL_SETTINGS__" reads the whole object.
 /// </summary>
 public class LocalSettingsService : ILocalSettingsService
 {
@@ -20,11 +21,12 @@ public class LocalSettingsService : ILocalSettingsService
     private readonly string _settingsPath;
     private readonly SemaphoreSlim _lock = new(1, 1);
 
-    public LocalSettingsService(IOptions<LocalSettingsOptions> options)
+    public LocalSettingsService(IConfiguration configuration)
     {
+        var options = configuration.GetSection(nameof(LocalSettingsOptions)).Get<LocalSettingsOptions>() ?? new LocalSettingsOptions();
         var localApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-        var folder = Path.Combine(localApplicationData, options.Value.ApplicationDataFolder ?? DefaultApplicationDataFolder);
-        _settingsPath = Path.Combine(folder, options.Value.LocalSettingsFile ?? DefaultLocalSettingsFile);
+        var folder = Path.Combine(localApplicationData, options.ApplicationDataFolder ?? DefaultApplicationDataFolder);
+        _settingsPath = Path.Combine(folder, options.LocalSettingsFile ?? DefaultLocalSettingsFile);
     }
 
     public async Task<T?> ReadSettingAsync<T>(string key)

@@ -49,6 +49,8 @@ public class FirstTimeSetupTests
 
     private static void EmptyProfile()
     {
+        // Pooled connections would keep writing to the deleted database file.
+        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
         if (Directory.Exists(TestProfile.VelreRiaFolder))
         {
             Directory.Delete(TestProfile.VelreRiaFolder, recursive: true);

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
-using Microsoft.Extensions.Options;
-using VelreRia.Models;
+using Microsoft.Extensions.Configuration;
 using VelreRia.Services;
 
 // The tests share one profile folder, so they run one at a time.
@@ -25,5 +24,5 @@ internal static class TestProfile
 
     public static string VelreRiaFolder => Path.Combine(DataHome, "VelreRia");
 
-    public static LocalSettingsService NewSettings() => new(Options.Create(new LocalSettingsOptions()));
+    public static LocalSettingsService NewSettings() => new(new ConfigurationBuilder().Build());
 }
