@@ -82,6 +82,8 @@ public class SecondaryWindowService : ISecondaryWindowService
     {
         try
         {
+            // The player draws a new entry on a later frame, so the picture is taken a moment after.
+            await Task.Delay(500);
             var bitmap = new RenderTargetBitmap();
             await bitmap.RenderAsync(_mediaPlayer);
             if (_mirror != null)

@@ -2,6 +2,7 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media.Imaging;
 using Serilog;
+using VelreRia.Contracts.Services;
 using VelreRia.Models;
 using VelreRia.Services;
 using VelreRia.ViewModels;
@@ -256,6 +257,9 @@ public sealed partial class MediaPlayer : UserControl
         }
 
         IsPlaying = start;
+
+        // A dual-screen mirror shows each new entry too.
+        App.GetService<ISecondaryWindowService>().UpdateMirror();
     }
 
     private void ShowIdle()

@@ -1,5 +1,6 @@
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Navigation;
+using VelreRia.Contracts.Services;
 using VelreRia.Models;
 using VelreRia.ViewModels;
 
@@ -24,11 +25,18 @@ public sealed partial class KioskMediaPage : Page
         await ViewModel.InitializeAsync();
         mediaPlayer.Settings = ViewModel.Settings ?? new MediaPlayerSettings();
         await mediaPlayer.RefreshPlaylistAsync();
+
+        // With dual screen on, a second window mirrors the player.
+        if ((await App.GetService<IKioskService>().GetKioskSettingsAsync()).Desktop.DualScreenEnabled)
+        {
+            await App.GetService<ISecondaryWindowService>().CreateSecondaryWindowAsync(mediaPlayer);
+        }
     }
 
     protected override void OnNavigatedFrom(NavigationEventArgs e)
     {
         base.OnNavigatedFrom(e);
+        App.GetService<ISecondaryWindowService>().CloseSecondaryWindow();
         ViewModel.Dispose();
     }
 }
