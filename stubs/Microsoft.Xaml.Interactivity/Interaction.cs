@@ -1,3 +1,4 @@
+// Stand-in for the Microsoft.Xaml.Behaviors.WinUI.Managed package (not served here): see Behavior.cs.
 using Microsoft.UI.Xaml;
 
 namespace Microsoft.Xaml.Interactivity;
