@@ -48,7 +48,6 @@ public partial class AppsViewModel : ObservableRecipient, INavigationAware
 
     private async Task LoadAppTilesAsync()
     {
-        await _appTileService.InitializeDefaultTilesAsync();
         var tiles = await _appTileService.GetAllAppTilesAsync();
 
         AppTiles.Clear();

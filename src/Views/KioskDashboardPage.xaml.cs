@@ -66,7 +66,6 @@ public sealed partial class KioskDashboardPage : Page
 
     private async Task LoadTilesAsync()
     {
-        await _appTileService.InitializeDefaultTilesAsync();
         var tiles = await _appTileService.GetActiveAppTilesAsync();
 
         Tiles.Clear();
