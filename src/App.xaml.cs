@@ -97,7 +97,7 @@ public partial class App : Application
         try
         {
             // Keep the log directory in the user's local application data
-            string logDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VelreRia\\Logs");
+            string logDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VelreRia", "Logs");
 
             // Ensure logs directory exists
             if (!Directory.Exists(logDir))

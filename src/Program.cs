@@ -1,7 +1,9 @@
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Microsoft.Extensions.Logging;
 using Microsoft.UI.Xaml;
 using Uno.Foundation.Extensibility;
+using Uno.UI.Adapter.Microsoft.Extensions.Logging;
 using Uno.UI.Hosting;
 
 namespace VelreRia;
@@ -31,7 +33,35 @@ public static class Program
             .Invoke(null, new object[] { createInstance, factoryType });
         factoryType.GetField("_nativeWindowFactory", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, Activator.CreateInstance(lazyType, factory));
 
+        // Uno's dispatcher catches an exception that escapes a UI-thread callback (such as
+        // OnLaunched's rethrow) and only logs it; WinUI raises Application.UnhandledException.
+        Uno.Extensions.LogExtensionPoint.AmbientLoggerFactory = LoggerFactory.Create(b => b.AddProvider(new DispatcherExceptionForwarder()));
+        LoggingAdapter.Initialize();
+
         host.Run();
+    }
+
+    /// <summary>Hands the dispatcher's unhandled exceptions to Application.UnhandledException.</summary>
+    private sealed class DispatcherExceptionForwarder : ILoggerProvider, ILogger
+    {
+        public ILogger CreateLogger(string categoryName) => this;
+
+        public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
+
+        public bool IsEnabled(LogLevel logLevel) => logLevel >= LogLevel.Error;
+
+        public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception? exception, Func<TState, Exception?, string> formatter)
+        {
+            if (exception != null && formatter(state, exception) == "NativeDispatcher unhandled exception")
+            {
+                typeof(Application).GetMethod("RaiseRecoverableUnhandledException", BindingFlags.NonPublic | BindingFlags.Instance)!
+                    .Invoke(Application.Current, new object[] { exception });
+            }
+        }
+
+        public void Dispose()
+        {
+        }
     }
 
     private static Func<T?> CreateExtension<T>(MethodInfo createInstance, Type owner)

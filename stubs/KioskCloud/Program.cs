@@ -49,6 +49,9 @@ Routes.MapPortal(app, state, "portal.kiosk-vendor.example", "portal.kioskvendor.
 Routes.MapFolder(app, "kiosk-content.example", "", contentDir);
 Routes.MapFolder(app, "lanrimex.blob.core.windows.net", "/kioskapp", updatesDir);
 Routes.MapIoTHub(app, state);
+// The program's connectivity check (KioskService.IsInternetAvailableAsync) asks this host.
+app.MapGet("/", () => Results.Content("<!DOCTYPE html><title>Online</title><p>Online.</p>", "text/html"))
+    .RequireHost("www.google.com");
 
 await app.StartAsync();
 await using (var broker = new ServiceBusBroker(certificate, amqpPort))

@@ -14,6 +14,7 @@ HOSTS=(
   lanrimex.blob.core.windows.net
   kiosk-hub.example
   messaging-namespace.example
+  www.google.com
 )
 
 if [ "$(id -u)" -ne 0 ]; then echo "setup.sh: run as root" >&2; exit 1; fi
