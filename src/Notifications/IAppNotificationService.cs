@@ -6,9 +6,5 @@ public interface IAppNotificationService
 {
     void Initialize();
 
-    bool Show(string payload);
-
     NameValueCollection ParseArguments(string arguments);
-
-    void Unregister();
 }

@@ -299,8 +299,6 @@ public sealed partial class PairingDialog : ContentDialog
                     {
                         // The argument is the number of pixels per QR module, so the PNG is much
                         // larger than the 240x240 Image and is scaled down.
-                        {
-                            {
                                 byte[] pngBytes = qrCode.GetGraphic(20);
 
                                 // Create BitmapImage on UI thread
@@ -327,8 +325,6 @@ public sealed partial class PairingDialog : ContentDialog
                                         // If conversion fails, simply don't display the QR code
                                     }
                                 });
-                            }
-                        }
                     }
                 }
             });

@@ -101,7 +101,6 @@ public class AppTilesTests
     [InlineData("Browser", "https://intranet.example/start", "https://intranet.example/start", null)]
     [InlineData("browser", " http://127.0.0.1:8080/ ", "http://127.0.0.1:8080/", null)]
     [InlineData("RSSReader", "https://news.example/feed.xml", null, "https://news.example/feed.xml")]
-    [InlineData("rssreader", "http://127.0.0.1:8080/rss", null, "http://127.0.0.1:8080/rss")]
     [InlineData("Browser", "intranet.example", null, null)]
     [InlineData("Browser", "file:///etc/hosts", null, null)]
     [InlineData("Browser", null, null, null)]

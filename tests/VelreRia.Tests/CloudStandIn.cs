@@ -1,5 +1,7 @@
+using Microsoft.Extensions.Logging.Abstractions;
 using VelreRia.Models;
 using VelreRia.Services;
+using VelreRia.ViewModels;
 
 namespace VelreRia.Tests;
 
@@ -29,25 +31,29 @@ internal static class CloudStandIn
         (await Http.GetAsync(url)).EnsureSuccessStatusCode();
     }
 
-    /// <summary>Pairs the way PairingDialog does, approving the code at once.</summary>
-    public static async Task<PairingData> PairAsync(KioskService kioskService)
+    /// <summary>
+    /// Pairs through the settings page's Pair command: the code it shows is approved once whenShown
+    /// has run, and the pairing the view model saved is read back.
+    /// </summary>
+    public static async Task<PairingData> PairAsync(KioskService kioskService, Func<SettingsViewModel, Task>? whenShown = null)
     {
-        var code = await kioskService.RequestDeviceCodeAsync("test-fingerprint")
-            ?? throw new InvalidOperationException("no device code");
-        var poll = kioskService.PollForTokenAsync(code.DeviceCode, code.Interval, code.ExpiresIn, CancellationToken.None);
-        await ApproveAsync(code.UserCode);
-        var token = await poll ?? throw new InvalidOperationException("no token");
-        var pairing = new PairingData
+        UiDispatcherStandIn.Install();
+        var viewModel = new SettingsViewModel(new ThemeSelectorService(TestProfile.NewSettings()), kioskService,
+            new FilePickerService(), new UpdateService(NullLogger<UpdateService>.Instance));
+        var shown = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        var ended = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        viewModel.PropertyChanged += (_, e) =>
         {
-            AccessToken = token.Token,
-            RefreshToken = token.RefreshToken,
-            TokenExpiration = token.Expiration,
-            KioskInfo = new KioskInfo { KioskId = token.KioskId!, Name = token.KioskName! },
-            InstanceId = token.InstanceId!,
-            GroupId = token.GroupId ?? 0,
-            IsValid = true
+            if (e.PropertyName == nameof(viewModel.UserCode) && viewModel.UserCode != string.Empty) shown.TrySetResult();
+            if (e.PropertyName == nameof(viewModel.PairingStatusText)) ended.TrySetResult();
         };
-        await kioskService.SavePairingDataAsync(pairing);
-        return pairing;
+        viewModel.PairDeviceCommand.Execute(null);
+        await shown.Task.WaitAsync(TimeSpan.FromSeconds(30));
+        if (whenShown != null) await whenShown(viewModel);
+        await ApproveAsync(viewModel.UserCode);
+        await ended.Task.WaitAsync(TimeSpan.FromSeconds(30));
+        return viewModel.PairingStatusText == "Paired"
+            ? (await kioskService.GetPairingDataAsync())!
+            : throw new InvalidOperationException(viewModel.PairingDetailsText);
     }
 }

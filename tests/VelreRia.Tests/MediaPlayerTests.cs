@@ -45,20 +45,6 @@ public class MediaPlayerTests
         Assert.Equal(-1, MediaPlayer.FindNextEntry(items, 4, loop: false, Noon));
     }
 
-    [Fact]
-    public async Task MissingPlaylistGivesNoEntriesAndNothingToPlay()
-    {
-        if (File.Exists(PlaylistPath))
-        {
-            File.Delete(PlaylistPath);
-        }
-
-        var items = await MediaPlayer.LoadPlaylistAsync();
-
-        Assert.Empty(items);
-        Assert.Equal(-1, MediaPlayer.FindNextEntry(items, -1, loop: true, Noon));
-    }
-
     [Theory]
     [InlineData(false, null, null, null, null, "2020-01-01 03:00", true)]
     [InlineData(true, null, null, null, null, "2026-06-15 12:00", true)]

@@ -10,28 +10,20 @@ public class PairingTests
         var kioskService = new KioskService(TestProfile.NewSettings());
         await kioskService.ClearCorruptedPairingDataAsync();
 
-        var code = await kioskService.RequestDeviceCodeAsync("test-fingerprint");
-        Assert.NotNull(code);
-        Assert.False(string.IsNullOrEmpty(code!.UserCode));
+        await CloudStandIn.PairAsync(kioskService, async viewModel =>
+        {
+            // Three of the stand-in's one-second polls go by unanswered.
+            await Task.Delay(TimeSpan.FromSeconds(3));
+            Assert.True(viewModel.IsPairingInProgress);
+            Assert.False(await kioskService.IsPairedAsync());
+        });
 
-        var poll = kioskService.PollForTokenAsync(code.DeviceCode, code.Interval, code.ExpiresIn, CancellationToken.None);
-        await Task.Delay(TimeSpan.FromSeconds(code.Interval * 2.5));
-        Assert.False(poll.IsCompleted);
-
-        await CloudStandIn.ApproveAsync(code.UserCode);
-        var token = await poll;
-        Assert.NotNull(token);
-        Assert.False(string.IsNullOrEmpty(token!.Token));
-        Assert.False(string.IsNullOrEmpty(token.KioskId));
-        Assert.Equal("1001", token.InstanceId);
-        Assert.Equal(10, token.GroupId);
-
-        await CloudStandIn.PairAsync(kioskService);
         Assert.True(await kioskService.IsPairedAsync());
         var stored = await new KioskService(TestProfile.NewSettings()).GetPairingDataAsync();
         Assert.Equal("1001", stored!.InstanceId);
         Assert.Equal(10, stored.GroupId);
         Assert.False(string.IsNullOrEmpty(stored.RefreshToken));
+        Assert.StartsWith("20", stored.KioskInfo.KioskId);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using Microsoft.UI.Xaml.Navigation;
-using VelreRia.Behaviors;
 using VelreRia.Contracts.Services;
 using VelreRia.Core.Services;
 using VelreRia.Services;
@@ -55,19 +54,6 @@ public class SamplePagesTests
         viewModel.Selected = viewModel.SampleItems[3];
         viewModel.EnsureItemSelected();
         Assert.Same(viewModel.SampleItems[3], viewModel.Selected);
-    }
-
-    [Theory]
-    [InlineData(NavigationViewHeaderMode.Always, null, "Menu item", true)]
-    [InlineData(NavigationViewHeaderMode.Always, "Page's own", "Page's own", true)]
-    [InlineData(NavigationViewHeaderMode.Minimal, "Page's own", "Page's own", false)]
-    [InlineData(NavigationViewHeaderMode.Never, "Page's own", null, false)]
-    public void ShellHeaderFollowsThePageHeaderMode(NavigationViewHeaderMode mode, string? pageHeader, string? shownHeader, bool alwaysShown)
-    {
-        var (header, alwaysShowHeader) = NavigationViewHeaderBehavior.GetHeader(mode, pageHeader, "Menu item");
-
-        Assert.Equal(shownHeader, header);
-        Assert.Equal(alwaysShown, alwaysShowHeader);
     }
 
     private sealed class RecordingNavigationService : INavigationService

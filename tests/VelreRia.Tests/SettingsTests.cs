@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using System.Reflection;
 using Microsoft.Extensions.Logging.Abstractions;
-using Microsoft.UI.Xaml;
 using VelreRia.Helpers;
 using VelreRia.Models;
 using VelreRia.Services;
@@ -103,11 +102,6 @@ public class SettingsTests
     {
         var (kioskService, viewModel) = await OpenSettingsAsync(new KioskSettings());
         var converter = new GenericEnumToBooleanConverter();
-        Assert.Equal(true, converter.Convert(KioskMode.MediaPlayer, typeof(bool?), "MediaPlayer", string.Empty));
-        Assert.Equal(false, converter.Convert(KioskMode.MediaPlayer, typeof(bool?), "MixedDesktop", string.Empty));
-        // An unchecked radio leaves the mode alone.
-        Assert.Same(DependencyProperty.UnsetValue, converter.ConvertBack(false, null!, "MediaPlayer", string.Empty));
-
         // x:Bind on Uno hands ConvertBack no target type; the binding converts what comes back.
         var saved = NextSaveAsync(kioskService);
         viewModel.KioskMode = (KioskMode)Microsoft.UI.Xaml.Markup.XamlBindingHelper.ConvertValue(

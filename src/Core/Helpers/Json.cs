@@ -4,9 +4,6 @@ namespace VelreRia.Core.Helpers;
 
 public static class Json
 {
-    public static async Task<T?> ToObjectAsync<T>(string value) =>
-        await Task.Run(() => JsonSerializer.Deserialize<T>(value));
-
     public static async Task<string> StringifyAsync(object value) =>
         await Task.Run(() => JsonSerializer.Serialize(value));
 }
