@@ -1,101 +1,20 @@
 // The rest of the generated XamlTypeInfoProvider whose slices are the *.g.cs files beside this one:
-// its type tables and caches, the lookups by name and by type (which fall back on the other
-// metadata providers), the activators and collection adders the type entries name, and the
-// XamlSystemBaseType and XamlUserType classes. The member table of the generated provider
-// (CreateXamlMember and its XamlMember class) is not among the first commit's files, so types here
-// list their member names but hand out no member objects. On Uno the XAML engine does not use this
-// provider (Uno generates its own type metadata); nothing is wired to it.
+// its type tables, the lookup by name the type entries use for their base types (all in the tables),
+// the activators and collection adders the type entries name, and the XamlSystemBaseType and
+// XamlUserType classes. The member table of the generated provider (CreateXamlMember and its
+// XamlMember class) is not among the first commit's files, so types here hand out no member objects
+// and keep no member names, content property or enum values. On Uno the XAML engine does not use
+// this provider (Uno generates its own type metadata); nothing is wired to it.
 #pragma warning disable 1591
 
 namespace VelreRia.VelreRia_XamlTypeInfo
 {
     internal partial class XamlTypeInfoProvider
     {
-        private readonly global::System.Collections.Generic.Dictionary<string, global::Microsoft.UI.Xaml.Markup.IXamlType> _xamlTypeCacheByName = new();
-        private readonly global::System.Collections.Generic.Dictionary<global::System.Type, global::Microsoft.UI.Xaml.Markup.IXamlType> _xamlTypeCacheByType = new();
-
         private string[] _typeNameTable = null;
         private global::System.Type[] _typeTable = null;
 
-        public global::Microsoft.UI.Xaml.Markup.IXamlType GetXamlTypeByType(global::System.Type type)
-        {
-            global::Microsoft.UI.Xaml.Markup.IXamlType xamlType;
-            lock (_xamlTypeCacheByType)
-            {
-                if (_xamlTypeCacheByType.TryGetValue(type, out xamlType))
-                {
-                    return xamlType;
-                }
-
-                int typeIndex = LookupTypeIndexByType(type);
-                if (typeIndex != -1)
-                {
-                    xamlType = CreateXamlType(typeIndex);
-                }
-
-                xamlType = PreferOtherProviders(xamlType, () => CheckOtherMetadataProvidersForType(type));
-                AddToCaches(xamlType);
-            }
-
-            return xamlType;
-        }
-
-        public global::Microsoft.UI.Xaml.Markup.IXamlType GetXamlTypeByName(string typeName)
-        {
-            if (string.IsNullOrEmpty(typeName))
-            {
-                return null;
-            }
-
-            global::Microsoft.UI.Xaml.Markup.IXamlType xamlType;
-            lock (_xamlTypeCacheByType)
-            {
-                if (_xamlTypeCacheByName.TryGetValue(typeName, out xamlType))
-                {
-                    return xamlType;
-                }
-
-                int typeIndex = LookupTypeIndexByName(typeName);
-                if (typeIndex != -1)
-                {
-                    xamlType = CreateXamlType(typeIndex);
-                }
-
-                xamlType = PreferOtherProviders(xamlType, () => CheckOtherMetadataProvidersForName(typeName));
-                AddToCaches(xamlType);
-            }
-
-            return xamlType;
-        }
-
-        // A type this provider only knows as the type of a member (a return-type stub) is taken
-        // from the library that defines it when that library describes it, and so is a type this
-        // provider does not know at all.
-        private static global::Microsoft.UI.Xaml.Markup.IXamlType PreferOtherProviders(
-            global::Microsoft.UI.Xaml.Markup.IXamlType xamlType,
-            global::System.Func<global::Microsoft.UI.Xaml.Markup.IXamlType> fromOtherProviders)
-        {
-            var userXamlType = xamlType as global::VelreRia.VelreRia_XamlTypeInfo.XamlUserType;
-            if (xamlType == null || (userXamlType != null && userXamlType.IsReturnTypeStub && !userXamlType.IsLocalType))
-            {
-                var libXamlType = fromOtherProviders();
-                if (libXamlType != null && (libXamlType.IsConstructible || xamlType == null))
-                {
-                    return libXamlType;
-                }
-            }
-
-            return xamlType;
-        }
-
-        private void AddToCaches(global::Microsoft.UI.Xaml.Markup.IXamlType xamlType)
-        {
-            if (xamlType != null)
-            {
-                _xamlTypeCacheByName[xamlType.FullName] = xamlType;
-                _xamlTypeCacheByType[xamlType.UnderlyingType] = xamlType;
-            }
-        }
+        public global::Microsoft.UI.Xaml.Markup.IXamlType GetXamlTypeByName(string typeName) => CreateXamlType(LookupTypeIndexByName(typeName));
 
         private int LookupTypeIndexByName(string typeName)
         {
@@ -107,24 +26,6 @@ namespace VelreRia.VelreRia_XamlTypeInfo
             for (int i = 0; i < _typeNameTable.Length; i++)
             {
                 if (string.CompareOrdinal(_typeNameTable[i], typeName) == 0)
-                {
-                    return i;
-                }
-            }
-
-            return -1;
-        }
-
-        private int LookupTypeIndexByType(global::System.Type type)
-        {
-            if (_typeTable == null)
-            {
-                InitTypeTables();
-            }
-
-            for (int i = 0; i < _typeTable.Length; i++)
-            {
-                if (type == _typeTable[i])
                 {
                     return i;
                 }
@@ -393,21 +294,15 @@ namespace VelreRia.VelreRia_XamlTypeInfo
     // A type of the program or of a library it uses, as one entry of the type tables describes it.
     internal partial class XamlUserType : global::VelreRia.VelreRia_XamlTypeInfo.XamlSystemBaseType
     {
-        private readonly global::VelreRia.VelreRia_XamlTypeInfo.XamlTypeInfoProvider _provider;
         private readonly global::Microsoft.UI.Xaml.Markup.IXamlType _baseType;
         private global::Microsoft.UI.Xaml.Markup.IXamlType _boxedType;
         private bool _isBindable;
         private bool _isReturnTypeStub;
         private bool _isLocalType;
-        // Kept for the member table the first commit lacks, which would hand out these members.
-        private string _contentPropertyName;
-        private readonly global::System.Collections.Generic.List<string> _memberNames = new();
-        private readonly global::System.Collections.Generic.Dictionary<string, object> _enumValues = new();
 
         public XamlUserType(global::VelreRia.VelreRia_XamlTypeInfo.XamlTypeInfoProvider provider, string fullName, global::System.Type fullType, global::Microsoft.UI.Xaml.Markup.IXamlType baseType)
             : base(fullName, fullType)
         {
-            _provider = provider;
             _baseType = baseType;
         }
 
@@ -458,8 +353,7 @@ namespace VelreRia.VelreRia_XamlTypeInfo
 
         public override global::Microsoft.UI.Xaml.Markup.IXamlMember GetMember(string name) => null;
 
-        // A nullable value is made from its value type's text; a type with its own parser uses it;
-        // an enum takes one value name or number, or several joined by commas (flags).
+        // A nullable value is made from its value type's text; a type with its own parser uses it.
         public override object CreateFromString(string input)
         {
             if (BoxedType != null)
@@ -472,43 +366,10 @@ namespace VelreRia.VelreRia_XamlTypeInfo
                 return CreateFromStringMethod(input);
             }
 
-            if (_enumValues.Count > 0)
-            {
-                long value = 0;
-                foreach (var part in input.Split(','))
-                {
-                    var name = part.Trim();
-                    object enumValue = null;
-                    foreach (var pair in _enumValues)
-                    {
-                        if (string.Equals(pair.Key, name, global::System.StringComparison.OrdinalIgnoreCase))
-                        {
-                            enumValue = pair.Value;
-                            break;
-                        }
-                    }
-
-                    if (enumValue != null)
-                    {
-                        value |= global::System.Convert.ToInt64(enumValue);
-                    }
-                    else if (long.TryParse(name, global::System.Globalization.NumberStyles.Integer, global::System.Globalization.CultureInfo.InvariantCulture, out var number))
-                    {
-                        value |= number;
-                    }
-                    else
-                    {
-                        throw new global::System.ArgumentException(input, FullName);
-                    }
-                }
-
-                return global::System.Enum.ToObject(UnderlyingType, value);
-            }
-
             throw new global::System.ArgumentException(input, FullName);
         }
 
-        public void SetContentPropertyName(string contentPropertyName) => _contentPropertyName = contentPropertyName;
+        public void SetContentPropertyName(string contentPropertyName) { }
 
         public void SetIsBindable() => _isBindable = true;
 
@@ -525,9 +386,9 @@ namespace VelreRia.VelreRia_XamlTypeInfo
             return new global::System.Nullable<T>(unwrapped);
         }
 
-        public void AddMemberName(string shortName) => _memberNames.Add(shortName);
+        public void AddMemberName(string shortName) { }
 
-        public void AddEnumValue(string name, object value) => _enumValues.Add(name, value);
+        public void AddEnumValue(string name, object value) { }
     }
 }
 
