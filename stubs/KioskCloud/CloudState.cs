@@ -18,6 +18,7 @@ public sealed class CloudConfig
     public string? DefaultInstanceId { get; set; }
     public List<InstanceConfig> Instances { get; set; } = [];
     public IoTHubConfig IotHub { get; set; } = new();
+    public ServiceBusConfig ServiceBus { get; set; } = new();
 
     public InstanceConfig? DefaultInstance =>
         Instances.FirstOrDefault(i => i.Id == DefaultInstanceId) ?? Instances.FirstOrDefault();
@@ -59,43 +60,27 @@ public sealed class IoTHubConfig
     public string Key { get; set; } = "";
 }
 
-/// <summary>cloud.json, read again whenever the file's write time changes.</summary>
-public sealed class CloudConfigFile(string path, ILogger log)
+/// <summary>The SAS policy whose tokens the Service Bus stand-in accepts on $cbs.</summary>
+public sealed class ServiceBusConfig
+{
+    public string KeyName { get; set; } = "";
+    public string Key { get; set; } = "";
+}
+
+/// <summary>cloud.json, read once at start.</summary>
+public static class CloudConfigFile
 {
     static readonly JsonSerializerOptions Options = new(JsonSerializerDefaults.Web)
     { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
 
-    readonly object _gate = new();
-    DateTime _stamp;
-    CloudConfig? _config;
-
-    public string Path => path;
-
-    public CloudConfig Current
+    public static CloudConfig Read(string path, ILogger log)
     {
-        get
-        {
-            lock (_gate)
-            {
-                var stamp = File.GetLastWriteTimeUtc(path);
-                if (_config != null && stamp == _stamp) return _config;
-                try
-                {
-                    var config = JsonSerializer.Deserialize<CloudConfig>(File.ReadAllText(path), Options)
-                        ?? throw new InvalidDataException("cloud.json is empty");
-                    if (string.IsNullOrEmpty(config.JwtSecret)) throw new InvalidDataException("jwtSecret is required");
-                    (_config, _stamp) = (config, stamp);
-                    log.LogInformation("Loaded {Path}: {Instances} instance(s), {Kiosks} kiosk(s)", path,
-                        config.Instances.Count, config.Instances.Sum(i => i.Kiosks.Count));
-                }
-                catch (Exception ex) when (_config != null)
-                {
-                    log.LogError("Keeping the previous cloud.json: {Error}", ex.Message);
-                    _stamp = stamp;
-                }
-                return _config;
-            }
-        }
+        var config = JsonSerializer.Deserialize<CloudConfig>(File.ReadAllText(path), Options)
+            ?? throw new InvalidDataException("cloud.json is empty");
+        if (string.IsNullOrEmpty(config.JwtSecret)) throw new InvalidDataException("jwtSecret is required");
+        log.LogInformation("Loaded {Path}: {Instances} instance(s), {Kiosks} kiosk(s)", path,
+            config.Instances.Count, config.Instances.Sum(i => i.Kiosks.Count));
+        return config;
     }
 }
 
@@ -124,7 +109,7 @@ public sealed record Session(string Id, string InstanceId, string KioskId)
 public sealed record TokenIssue(string Token, string RefreshToken, DateTime Expiration,
     InstanceConfig Instance, KioskConfig Kiosk);
 
-public sealed class CloudState(CloudConfigFile configFile)
+public sealed class CloudState(CloudConfig config)
 {
     const string UserCodeAlphabet = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
 
@@ -134,7 +119,7 @@ public sealed class CloudState(CloudConfigFile configFile)
     readonly Dictionary<string, Session> _sessions = new();
     readonly Dictionary<string, Session> _byRefreshToken = new();
 
-    public CloudConfig Config => configFile.Current;
+    public CloudConfig Config => config;
 
     public static string NormalizeUserCode(string code) => code.Replace("-", "").Trim().ToUpperInvariant();
 
@@ -165,12 +150,6 @@ public sealed class CloudState(CloudConfigFile configFile)
     {
         lock (_gate)
             return _byUserCode.Values.Where(a => a.Status == DeviceStatus.Pending && !a.Expired).ToList();
-    }
-
-    public DeviceAuthorization? FindUserCode(string userCode)
-    {
-        lock (_gate)
-            return _byUserCode.GetValueOrDefault(NormalizeUserCode(userCode));
     }
 
     /// <summary>Approves a user code: assigns the named kiosk, or the next free kiosk of the default instance.</summary>

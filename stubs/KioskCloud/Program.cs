@@ -32,9 +32,8 @@ builder.WebHost.ConfigureKestrel(k => k.Listen(IPAddress.Loopback, httpsPort, l 
 var app = builder.Build();
 var log = app.Logger;
 
-var configFile = new CloudConfigFile(cloudJson, log);
-_ = configFile.Current; // fail at start on a missing or broken cloud.json
-var state = new CloudState(configFile);
+var config = CloudConfigFile.Read(cloudJson, log);
+var state = new CloudState(config);
 log.LogInformation("Content from {Content}, updates from {Updates}", contentDir, updatesDir);
 
 app.Use(async (ctx, next) =>
@@ -51,7 +50,7 @@ Routes.MapFolder(app, "lanrimex.blob.core.windows.net", "/kioskapp", updatesDir)
 Routes.MapIoTHub(app, state);
 
 await app.StartAsync();
-await using (var broker = new ServiceBusBroker(certificate, amqpPort))
+await using (var broker = new ServiceBusBroker(certificate, config.ServiceBus, amqpPort))
 {
     await broker.StartAsync();
     Console.WriteLine($"KioskCloud ready: https on 127.0.0.1:{httpsPort}, amqp on 127.0.0.1:{amqpPort}");

@@ -5,7 +5,6 @@
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.StaticFiles;
@@ -144,15 +143,6 @@ public static class Routes
         var portal = app.MapGroup("/device").RequireHost(hosts);
         portal.MapGet("/pair", Form);
         portal.MapGet("/pair/{userCode}", (string userCode, HttpRequest req) => Approve(userCode, req));
-        portal.MapGet("/deny/{userCode}", (string userCode) => Deny(userCode));
-        portal.MapGet("/pending", () => Results.Json(state.Pending().Select(a => new
-        {
-            userCode = a.UserCode,
-            computerName = a.ComputerName,
-            hardwareFingerprint = a.HardwareFingerprint,
-            operatingSystem = a.OperatingSystem,
-            expiresAt = a.ExpiresAt,
-        })));
     }
 
     // ---- kiosk-content.example and lanrimex.blob.core.windows.net/kioskapp: files from a folder ----
@@ -173,65 +163,25 @@ public static class Routes
     }
 
     // ---- kiosk-hub.example: IoT Hub service REST API (no device ever connects here) ----
-    static readonly JsonSerializerOptions HubJson = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-
     public static void MapIoTHub(WebApplication app, CloudState state)
     {
-        static IResult Hub(int status, object body, string? errorCode = null) => new HubResult(status, JsonSerializer.Serialize(body, HubJson), errorCode);
-
-        static IResult HubError(int status, string errorCode, int number, string message) => Hub(status, new
-        {
-            Message = JsonSerializer.Serialize(new
-            {
-                errorCode = number,
-                trackingId = Guid.NewGuid().ToString("N"),
-                message,
-                timestampUtc = DateTime.UtcNow,
-            }, HubJson),
-            ExceptionMessage = "",
-        }, errorCode);
-
-        static IResult LegacyError(int status, string errorCode, string message) => Hub(status, new
-        {
-            Message = $"ErrorCode:{errorCode};{message}",
-            ExceptionMessage = $"Tracking ID:{Guid.NewGuid():N}-TimeStamp:{DateTime.UtcNow:MM/dd/yyyy HH:mm:ss}",
-        }, errorCode);
-
         bool Known(string deviceId) => state.Config.Instances.Any(i => i.Kiosks.Any(k => k.Id == deviceId));
 
         var hub = state.Config.IotHub;
-        var never = new DateTime(1, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         app.MapGet("/devices/{deviceId}", (string deviceId, HttpRequest req) =>
         {
-            if (!SasValid(state.Config.IotHub, req.Headers.Authorization)) return LegacyError(401, "IotHubUnauthorizedAccess", "Unauthorized");
-            if (!Known(deviceId)) return LegacyError(404, "DeviceNotFound", $"Device {deviceId} not registered on {hub.HostName}");
-            var tag = SHA256.HashData(Encoding.UTF8.GetBytes(hub.HostName + "/" + deviceId));
-            return Hub(200, new
-            {
-                deviceId,
-                generationId = BitConverter.ToUInt64(tag).ToString(),
-                etag = Convert.ToBase64String(tag, 8, 8),
-                connectionState = "Disconnected",
-                status = "enabled",
-                statusReason = (string?)null,
-                connectionStateUpdatedTime = never,
-                statusUpdatedTime = never,
-                lastActivityTime = never,
-                cloudToDeviceMessageCount = 0,
-                authentication = new { type = "sas", symmetricKey = new { primaryKey = (string?)null, secondaryKey = (string?)null } },
-                capabilities = new { iotEdge = false },
-            });
+            if (!SasValid(state.Config.IotHub, req.Headers.Authorization)) return Error(401, "IotHubUnauthorizedAccess");
+            if (!Known(deviceId)) return Error(404, "DeviceNotFound");
+            return Results.Json(new { deviceId });
         }).RequireHost(hub.HostName);
 
         app.MapPost("/twins/{deviceId}/methods", async (string deviceId, HttpRequest req) =>
         {
-            if (!SasValid(state.Config.IotHub, req.Headers.Authorization)) return LegacyError(401, "IotHubUnauthorizedAccess", "Unauthorized");
+            if (!SasValid(state.Config.IotHub, req.Headers.Authorization)) return Error(401, "IotHubUnauthorizedAccess");
             var body = await Body(req);
-            var method = Str(body, "methodName");
-            if (method == "") return HubError(400, "ArgumentInvalid", 400004, "The request body must name a methodName.");
-            if (!Known(deviceId)) return HubError(404, "DeviceNotFound", 404001, $"Device {deviceId} not registered on {hub.HostName}");
-            return HubError(404, "DeviceNotOnline", 404103,
-                $"Timed out waiting for device {deviceId} to connect: it is not online or has not subscribed to direct method {method}.");
+            if (Str(body, "methodName") == "") return Error(400, "ArgumentInvalid");
+            if (!Known(deviceId)) return Error(404, "DeviceNotFound");
+            return Error(404, "DeviceNotOnline");
         }).RequireHost(hub.HostName);
     }
 
@@ -257,17 +207,5 @@ public static class Routes
                 CryptographicOperations.FixedTimeEquals(HMACSHA256.HashData(key, Encoding.UTF8.GetBytes(signed + "\n" + se)), given));
         }
         catch (FormatException) { return false; }
-    }
-
-    /// <summary>A JSON reply with IoT Hub's iothub-errorcode header when it is an error.</summary>
-    sealed class HubResult(int status, string json, string? errorCode) : IResult
-    {
-        public Task ExecuteAsync(HttpContext ctx)
-        {
-            ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = "application/json; charset=utf-8";
-            if (errorCode != null) ctx.Response.Headers["iothub-errorcode"] = errorCode;
-            return ctx.Response.WriteAsync(json);
-        }
     }
 }

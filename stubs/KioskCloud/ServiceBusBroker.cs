@@ -2,30 +2,30 @@
 // built on Microsoft.Azure.Amqp's own server classes, enough for the Microsoft.Azure.ServiceBus
 // client's QueueClient / MessageSender / MessageReceiver. It supports:
 // - TLS with the given certificate, SASL ANONYMOUS and MSSBCBS;
-// - $cbs put-token: any token is accepted (status-code 202);
+// - $cbs put-token: the SAS token's signature is checked with cloud.json's serviceBus keyName and
+//   key (status-code 202, or 401 for a wrong key name, signature or an expired token);
 // - queues named by entity path (e.g. "k1/Actions"), created on first use, held in memory only;
-// - send: body, properties, application properties and message annotations are kept as sent
-//   (batched sends are split); TTL (header ttl) and x-opt-scheduled-enqueue-time are honoured;
+// - send: body, properties, application properties and message annotations are kept as sent;
 // - receive in peek-lock, honouring link credit: 16-byte GUID delivery tag (the lock token),
 //   header delivery-count, annotations x-opt-locked-until, x-opt-enqueued-time,
 //   x-opt-sequence-number; receive-and-delete links (settled on send) also work;
 // - accepted = complete; rejected = dead-letter to "{queue}/$DeadLetterQueue" (the error info,
 //   e.g. DeadLetterReason, becomes application properties); released/modified = abandon: the
-//   message comes back with delivery count + 1 (modified with undeliverable-here = defer: kept
-//   but not delivered again); a lock expires after 60 s, or when its receiving link closes, and
-//   the message comes back the same way; after 10 deliveries it is dead-lettered
-//   (MaxDeliveryCountExceeded);
+//   message comes back with delivery count + 1; a lock expires after 60 s, or when its receiving
+//   link closes, and the message comes back the same way;
 // - the management operation com.microsoft:renew-lock on "{queue}/$management"; other
 //   management operations (peek, deferred receive, sessions, rules, scheduling) answer 501.
-// Not supported: sessions, transactions, topics/subscriptions, authorization (every client may
-// do everything).
+// Not supported: sessions, transactions, topics/subscriptions, authorization of links (a link
+// is not tied to a token).
 #nullable enable
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Azure.Amqp;
@@ -39,10 +39,10 @@ namespace KioskCloud;
 public sealed class ServiceBusBroker : IAsyncDisposable
 {
     static readonly TimeSpan LockDuration = TimeSpan.FromSeconds(60);
-    const int MaxDeliveryCount = 10;
     const string DeadLetterSuffix = "/$DeadLetterQueue";
 
     readonly X509Certificate2 certificate;
+    readonly ServiceBusConfig config;
     readonly int port;
     // Guards all state below. Never held while calling into an AMQP link, so that the library's
     // I/O threads may take it from their callbacks without a lock-order deadlock.
@@ -58,9 +58,10 @@ public sealed class ServiceBusBroker : IAsyncDisposable
     long lastSequence;
     bool pumping, pumpAgain;
 
-    public ServiceBusBroker(X509Certificate2 certificate, int port = 5671)
+    public ServiceBusBroker(X509Certificate2 certificate, ServiceBusConfig config, int port = 5671)
     {
         this.certificate = certificate;
+        this.config = config;
         this.port = port;
     }
 
@@ -115,12 +116,10 @@ public sealed class ServiceBusBroker : IAsyncDisposable
         public readonly byte[] Raw = raw;               // the sender's sections, encoded (no delivery annotations)
         public readonly long Sequence = sequence;
         public readonly DateTime EnqueuedAt = DateTime.UtcNow;
-        public DateTime VisibleAt = DateTime.UtcNow, ExpiresAt = DateTime.MaxValue;
         public uint Attempts;                           // earlier deliveries (header delivery-count)
         public Guid LockToken;
         public DateTime LockedUntil;
         public Consumer? Holder;
-        public bool Deferred;
         public string? DeadLetterSource;
         public readonly Dictionary<string, object> ExtraProperties = new();
     }
@@ -255,11 +254,7 @@ public sealed class ServiceBusBroker : IAsyncDisposable
     {
         try
         {
-            var raws = message.MessageFormat == AmqpConstants.AmqpBatchedMessageFormat
-                ? message.DataBody.Select(d => d.Value is ArraySegment<byte> s ? s.ToArray() : (byte[])d.Value).ToList()
-                : new List<byte[]> { Encode(SectionsOf(message)) };
-            lock (sync)
-                foreach (var raw in raws) Enqueue(entity, raw);
+            lock (sync) Enqueue(entity, Encode(SectionsOf(message)));
             link.DisposeMessage(message, AmqpConstants.AcceptedOutcome, true, message.Batchable);
         }
         catch (Exception ex)
@@ -273,12 +268,6 @@ public sealed class ServiceBusBroker : IAsyncDisposable
     void Enqueue(Entity entity, byte[] raw)   // caller holds sync
     {
         var msg = new Msg(entity, raw, ++lastSequence);
-        var view = Decode(raw);
-        if ((view.Sections & SectionFlag.Header) != 0 && view.Header.Ttl is > 0 and var ttl)
-            msg.ExpiresAt = msg.EnqueuedAt.AddMilliseconds(ttl);
-        if ((view.Sections & SectionFlag.MessageAnnotations) != 0
-            && view.MessageAnnotations.Map["x-opt-scheduled-enqueue-time"] is DateTime visibleAt)
-            msg.VisibleAt = visibleAt;
         entity.Messages.Add(msg);
         Log($"'{entity.Name}': message #{msg.Sequence} enqueued");
     }
@@ -323,8 +312,7 @@ public sealed class ServiceBusBroker : IAsyncDisposable
             lock (sync)
             {
                 var now = DateTime.UtcNow;
-                var m = c.Closed ? null : c.Entity.Messages.FirstOrDefault(
-                    x => x.Holder == null && !x.Deferred && x.VisibleAt <= now && x.ExpiresAt > now);
+                var m = c.Closed ? null : c.Entity.Messages.FirstOrDefault(x => x.Holder == null);
                 if (m == null) continue;
                 token = m.LockToken = Guid.NewGuid();
                 m.LockedUntil = now + LockDuration;
@@ -414,8 +402,7 @@ public sealed class ServiceBusBroker : IAsyncDisposable
                 break;
             case Modified modified:
                 Merge(m, modified.MessageAnnotations);
-                m.Deferred = modified.UndeliverableHere == true;
-                Log($"'{m.Home.Name}': message #{m.Sequence} {(m.Deferred ? "deferred" : "abandoned")}");
+                Log($"'{m.Home.Name}': message #{m.Sequence} abandoned");
                 Unlock(m);
                 break;
             default:   // Released
@@ -436,13 +423,10 @@ public sealed class ServiceBusBroker : IAsyncDisposable
         m.Holder = null;
     }
 
-    void Unlock(Msg m)   // the delivery failed: available again, or dead-lettered after too many; caller holds sync
+    void Unlock(Msg m)   // the delivery failed: available again; caller holds sync
     {
         Release(m);
-        if (++m.Attempts < MaxDeliveryCount || m.Home.IsDeadLetter) return;
-        m.ExtraProperties["DeadLetterReason"] = "MaxDeliveryCountExceeded";
-        m.ExtraProperties["DeadLetterErrorDescription"] = $"Message could not be consumed after {MaxDeliveryCount} delivery attempts.";
-        DeadLetter(m);
+        m.Attempts++;
     }
 
     void DeadLetter(Msg m)   // caller holds sync
@@ -466,14 +450,11 @@ public sealed class ServiceBusBroker : IAsyncDisposable
         Kick();
     }
 
-    void Sweep()   // every second: expired locks, expired messages, scheduled messages now due
+    void Sweep()   // every second: expired locks
     {
         var now = DateTime.UtcNow;
         lock (sync)
-        {
             foreach (var m in locked.Values.Where(x => x.LockedUntil <= now).ToList()) Unlock(m);
-            foreach (var entity in entities.Values) entity.Messages.RemoveAll(x => x.Holder == null && x.ExpiresAt <= now);
-        }
         Kick();
     }
 
@@ -485,9 +466,10 @@ public sealed class ServiceBusBroker : IAsyncDisposable
         AmqpMessage reply;
         try
         {
-            reply = node == "$cbs"
-                ? Status(AmqpMessage.Create(), "status-code", 202, "status-description", "Accepted")
-                : Manage(request);
+            reply = node != "$cbs" ? Manage(request)
+                : TokenValid(request.ValueBody?.Value as string)
+                    ? Status(AmqpMessage.Create(), "status-code", 202, "status-description", "Accepted")
+                    : Status(AmqpMessage.Create(), "status-code", 401, "status-description", "InvalidSignature: the token's key name, signature or expiry is wrong");
         }
         catch (Exception ex)
         {
@@ -499,6 +481,25 @@ public sealed class ServiceBusBroker : IAsyncDisposable
         request.Dispose();
         if (replyLink == null) Log($"no reply link for a request to '{node}'");
         else replyLink.SendMessageNoWait(reply, new ArraySegment<byte>(Guid.NewGuid().ToByteArray()), AmqpConstants.NullBinary);
+    }
+
+    /// <summary>SharedAccessSignature sr=..&amp;sig=..&amp;se=..&amp;skn=..; sig = base64(HMACSHA256(UTF-8 key, sr + "\n" + se)), sr as sent.</summary>
+    bool TokenValid(string? token)
+    {
+        const string scheme = "SharedAccessSignature ";
+        if (token == null || !token.StartsWith(scheme, StringComparison.Ordinal)) return false;
+        var fields = new Dictionary<string, string>();
+        foreach (var pair in token[scheme.Length..].Split('&'))
+            if (pair.Split('=', 2) is [var k, var v]) fields[k.Trim()] = v.Trim();
+        if (!fields.TryGetValue("sr", out var sr) || !fields.TryGetValue("sig", out var sig) ||
+            !fields.TryGetValue("se", out var se) || fields.GetValueOrDefault("skn") != config.KeyName) return false;
+        if (!long.TryParse(se, out var expiry) || expiry <= DateTimeOffset.UtcNow.ToUnixTimeSeconds()) return false;
+        try
+        {
+            var mac = HMACSHA256.HashData(Encoding.UTF8.GetBytes(config.Key), Encoding.UTF8.GetBytes(sr + "\n" + se));
+            return CryptographicOperations.FixedTimeEquals(mac, Convert.FromBase64String(Uri.UnescapeDataString(sig)));
+        }
+        catch (FormatException) { return false; }
     }
 
     AmqpMessage Manage(AmqpMessage request)
