@@ -44,7 +44,7 @@ public class ContentSyncTests
     }
 
     [Fact]
-    public async Task SyncBringsTheAppsThePlaylistAndItsMedia()
+    public async Task StartupSyncBringsTheAppsThePlaylistAndItsMedia()
     {
         var (kioskService, cloudFolder) = await PairedKioskAsync();
         PublishDatabase(cloudFolder);
@@ -55,9 +55,10 @@ public class ContentSyncTests
         kioskService.ContentSyncStarted += (_, _) => events.Add("started");
         kioskService.ContentSyncCompleted += (_, success) => events.Add($"completed {success}");
 
-        Assert.True(await kioskService.SyncContentAsync());
+        // The startup sync first asks the stand-in's connectivity check, then syncs.
+        Assert.True(await kioskService.PerformStartupSyncAsync());
 
-        Assert.Equal(new[] { "started", "completed True" }, events);
+        Assert.Equal(new[] { "started", "completed True", "completed True" }, events);
         var mediaFolder = (await ProfileService.GetMediaFolderAsync()).Path;
         Assert.Equal(File.ReadAllText(Path.Combine(cloudFolder, "Media", "playlist.wpl")), File.ReadAllText(Path.Combine(mediaFolder, "playlist.wpl")));
         Assert.True(File.Exists(Path.Combine(mediaFolder, "first.png")));
