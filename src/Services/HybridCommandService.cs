@@ -12,6 +12,7 @@ public class HybridCommandService : IHybridCommandService
     private readonly IIoTService _iotService;
     private readonly IServiceBusService _serviceBusService;
     private readonly IKioskService _kioskService;
+    private readonly IUpdateService _updateService;
     private readonly ILogger _logger;
     private bool _isInitialized;
     private bool _iotHubEnabled;
@@ -26,11 +27,13 @@ public class HybridCommandService : IHybridCommandService
     public HybridCommandService(
         IIoTService iotService,
         IServiceBusService serviceBusService,
-        IKioskService kioskService)
+        IKioskService kioskService,
+        IUpdateService updateService)
     {
         _iotService = iotService;
         _serviceBusService = serviceBusService;
         _kioskService = kioskService;
+        _updateService = updateService;
         _logger = Serilog.Log.ForContext<HybridCommandService>();
     }
 
@@ -262,8 +265,7 @@ public class HybridCommandService : IHybridCommandService
                     break;
                     
                 case "update_app":
-                    await UpdateAppAsync(parameters);
-                    details["message"] = "Application update completed";
+                    details["message"] = await UpdateAppAsync(parameters) ? "Application update completed" : "No update found";
                     break;
                     
                 case "execute_command":
@@ -513,10 +515,19 @@ public class HybridCommandService : IHybridCommandService
         }
     }
 
-    private async Task UpdateAppAsync(Dictionary<string, object> parameters)
+    /// <summary>
+    /// False when the feed has no newer version; a failed update throws (an "error" event), and a
+    /// successful install ends the program before any result event.
+    /// </summary>
+    private async Task<bool> UpdateAppAsync(Dictionary<string, object> parameters)
     {
         _logger.Information("Updating application...");
-        await Task.Delay(3000); // Simulate update time
+        var check = await _updateService.CheckForUpdatesAsync();
+        if (check.HasUpdate && !await _updateService.PerformUpdateAsync(check.UpdateInfo!))
+        {
+            throw new InvalidOperationException("Application update failed");
+        }
+        return check.HasUpdate;
     }
 
     private async Task ExecuteCustomCommandAsync(Dictionary<string, object> parameters)

@@ -2,6 +2,7 @@ using System.Text;
 using System.Text.Json;
 using Microsoft.Azure.ServiceBus;
 using Microsoft.Azure.ServiceBus.Core;
+using Microsoft.Extensions.Logging.Abstractions;
 using VelreRia.Services;
 
 namespace VelreRia.Tests;
@@ -22,7 +23,7 @@ public class RemoteCommandTests : IAsyncLifetime
         var (kioskService, cloudFolder) = await ContentSyncTests.PairedKioskAsync();
         _kioskId = (await kioskService.GetPairingDataAsync())!.KioskInfo.KioskId;
         ContentSyncTests.PublishPlaylist(cloudFolder);
-        _commands = new HybridCommandService(new IoTService(kioskService), new ServiceBusService(kioskService), kioskService);
+        _commands = new HybridCommandService(new IoTService(kioskService), new ServiceBusService(kioskService), kioskService, new UpdateService(NullLogger<UpdateService>.Instance));
         Assert.True(await _commands.InitializeAsync());
     }
 
@@ -34,6 +35,22 @@ public class RemoteCommandTests : IAsyncLifetime
     [InlineData(2, "status_check", "status_check", "success")]
     [InlineData(2, "dance", "dance", "unknown_command")]
     public async Task CommandIsAnsweredOnTheEventsQueueInTheSendersProtocol(int version, string action, string answeredAction, string answeredResult)
+    {
+        await SendAsync(version, action);
+
+        Assert.Equal(answeredResult, (await ReceiveResultAsync(answeredAction)).Result);
+    }
+
+    [Fact]
+    public async Task UpdateAppWithNoNewerVersionInTheFeedAnswersThatNoneWasFound()
+    {
+        UpdateTests.Publish("1.0.0.0", new byte[] { 1 }, "sha256:00");
+        await SendAsync(2, "update_app");
+
+        Assert.Equal(("success", "No update found"), await ReceiveResultAsync("update_app"));
+    }
+
+    private async Task SendAsync(int version, string action)
     {
         var sender = new MessageSender(ConnectionString, $"{_kioskId}/Actions");
         var command = version == 1
@@ -49,12 +66,13 @@ public class RemoteCommandTests : IAsyncLifetime
         }
         await sender.SendAsync(command);
         await sender.CloseAsync();
-
-        Assert.Equal(answeredResult, await ReceiveResultAsync(answeredAction));
     }
 
-    /// <summary>The result of the first event with this action that is not a started or progress event.</summary>
-    private async Task<string> ReceiveResultAsync(string answeredAction)
+    /// <summary>
+    /// The result (and, in v2, the details' message) of the first event with this action that is
+    /// not a started or progress event.
+    /// </summary>
+    private async Task<(string Result, string? Message)> ReceiveResultAsync(string answeredAction)
     {
         var receiver = new MessageReceiver(ConnectionString, $"{_kioskId}/Events", ReceiveMode.ReceiveAndDelete);
         try
@@ -69,11 +87,13 @@ public class RemoteCommandTests : IAsyncLifetime
                 }
 
                 string action, result;
+                string? text = null;
                 if (message.ContentType == "application/json")
                 {
                     using var body = JsonDocument.Parse(message.Body);
                     action = body.RootElement.GetProperty("action").GetString()!;
                     result = body.RootElement.GetProperty("result").GetString()!;
+                    text = body.RootElement.GetProperty("details").TryGetProperty("message", out var m) ? m.GetString() : null;
                 }
                 else
                 {
@@ -83,7 +103,7 @@ public class RemoteCommandTests : IAsyncLifetime
 
                 if (action == answeredAction && result != "started" && result != "in_progress")
                 {
-                    return result;
+                    return (result, text);
                 }
             }
 

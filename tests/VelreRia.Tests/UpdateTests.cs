@@ -10,7 +10,7 @@ public class UpdateTests
     private const string FeedUrl = "https://lanrimex.blob.core.windows.net/kioskapp";
 
     /// <summary>Publishes a version on the stand-in's feed: latest.json, info.json and the zip.</summary>
-    private static void Publish(string version, byte[] package, string checksum)
+    internal static void Publish(string version, byte[] package, string checksum)
     {
         var folder = Path.Combine(CloudStandIn.UpdatesFolder, "versions", version);
         Directory.CreateDirectory(folder);
