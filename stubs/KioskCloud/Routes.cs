@@ -185,26 +185,36 @@ public static class Routes
         }).RequireHost(hub.HostName);
     }
 
-    /// <summary>SharedAccessSignature sr=..&amp;sig=..&amp;se=..&amp;skn=..; sig = base64(HMACSHA256(key, urlencode(sr) + "\n" + se)).</summary>
-    static bool SasValid(IoTHubConfig hub, string? header)
+    /// <summary>The IoT Hub's SAS: the resource is the hub or below it, signed URL-encoded or as sent, with the base64 key.</summary>
+    static bool SasValid(IoTHubConfig hub, string? header) =>
+        SasValid(header, hub.KeyName, () => Convert.FromBase64String(hub.Key), srRaw =>
+        {
+            var sr = Uri.UnescapeDataString(srRaw);
+            return sr.Equals(hub.HostName, StringComparison.OrdinalIgnoreCase) ||
+                sr.StartsWith(hub.HostName + "/", StringComparison.OrdinalIgnoreCase)
+                ? new[] { WebUtility.UrlEncode(sr), srRaw } : [];
+        });
+
+    /// <summary>
+    /// SharedAccessSignature sr=..&amp;sig=..&amp;se=..&amp;skn=..: skn is keyName, se has not passed, and
+    /// sig = base64(HMACSHA256(key, s + "\n" + se)) for one of the strings signedAs gives for sr.
+    /// </summary>
+    internal static bool SasValid(string? token, string keyName, Func<byte[]> key, Func<string, string[]> signedAs)
     {
         const string scheme = "SharedAccessSignature ";
-        if (header == null || !header.StartsWith(scheme, StringComparison.Ordinal)) return false;
+        if (token == null || !token.StartsWith(scheme, StringComparison.Ordinal)) return false;
         var fields = new Dictionary<string, string>();
-        foreach (var pair in header[scheme.Length..].Split('&'))
+        foreach (var pair in token[scheme.Length..].Split('&'))
             if (pair.Split('=', 2) is [var k, var v]) fields[k.Trim()] = v.Trim();
-        if (!fields.TryGetValue("sr", out var srRaw) || !fields.TryGetValue("sig", out var sig) ||
-            !fields.TryGetValue("se", out var se) || fields.GetValueOrDefault("skn") != hub.KeyName) return false;
+        if (!fields.TryGetValue("sr", out var sr) || !fields.TryGetValue("sig", out var sig) ||
+            !fields.TryGetValue("se", out var se) || fields.GetValueOrDefault("skn") != keyName) return false;
         if (!long.TryParse(se, out var expiry) || expiry <= DateTimeOffset.UtcNow.ToUnixTimeSeconds()) return false;
-        var sr = Uri.UnescapeDataString(srRaw);
-        if (!sr.Equals(hub.HostName, StringComparison.OrdinalIgnoreCase) &&
-            !sr.StartsWith(hub.HostName + "/", StringComparison.OrdinalIgnoreCase)) return false;
         try
         {
-            var key = Convert.FromBase64String(hub.Key);
+            var keyBytes = key();
             var given = Convert.FromBase64String(Uri.UnescapeDataString(sig));
-            return new[] { WebUtility.UrlEncode(sr), srRaw }.Any(signed =>
-                CryptographicOperations.FixedTimeEquals(HMACSHA256.HashData(key, Encoding.UTF8.GetBytes(signed + "\n" + se)), given));
+            return signedAs(sr).Any(signed =>
+                CryptographicOperations.FixedTimeEquals(HMACSHA256.HashData(keyBytes, Encoding.UTF8.GetBytes(signed + "\n" + se)), given));
         }
         catch (FormatException) { return false; }
     }

@@ -23,7 +23,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
@@ -483,24 +482,9 @@ public sealed class ServiceBusBroker : IAsyncDisposable
         else replyLink.SendMessageNoWait(reply, new ArraySegment<byte>(Guid.NewGuid().ToByteArray()), AmqpConstants.NullBinary);
     }
 
-    /// <summary>SharedAccessSignature sr=..&amp;sig=..&amp;se=..&amp;skn=..; sig = base64(HMACSHA256(UTF-8 key, sr + "\n" + se)), sr as sent.</summary>
-    bool TokenValid(string? token)
-    {
-        const string scheme = "SharedAccessSignature ";
-        if (token == null || !token.StartsWith(scheme, StringComparison.Ordinal)) return false;
-        var fields = new Dictionary<string, string>();
-        foreach (var pair in token[scheme.Length..].Split('&'))
-            if (pair.Split('=', 2) is [var k, var v]) fields[k.Trim()] = v.Trim();
-        if (!fields.TryGetValue("sr", out var sr) || !fields.TryGetValue("sig", out var sig) ||
-            !fields.TryGetValue("se", out var se) || fields.GetValueOrDefault("skn") != config.KeyName) return false;
-        if (!long.TryParse(se, out var expiry) || expiry <= DateTimeOffset.UtcNow.ToUnixTimeSeconds()) return false;
-        try
-        {
-            var mac = HMACSHA256.HashData(Encoding.UTF8.GetBytes(config.Key), Encoding.UTF8.GetBytes(sr + "\n" + se));
-            return CryptographicOperations.FixedTimeEquals(mac, Convert.FromBase64String(Uri.UnescapeDataString(sig)));
-        }
-        catch (FormatException) { return false; }
-    }
+    /// <summary>A SAS signed with the UTF-8 bytes of the configured key, over sr as sent.</summary>
+    bool TokenValid(string? token) =>
+        Routes.SasValid(token, config.KeyName, () => Encoding.UTF8.GetBytes(config.Key), sr => [sr]);
 
     AmqpMessage Manage(AmqpMessage request)
     {
