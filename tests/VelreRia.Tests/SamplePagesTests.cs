@@ -56,7 +56,7 @@ public class SamplePagesTests
         Assert.Same(viewModel.SampleItems[3], viewModel.Selected);
     }
 
-    private sealed class RecordingNavigationService : INavigationService
+    internal sealed class RecordingNavigationService : INavigationService
     {
         public event NavigatedEventHandler Navigated { add { } remove { } }
 

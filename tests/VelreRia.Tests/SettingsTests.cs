@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using System.Reflection;
 using Microsoft.Extensions.Logging.Abstractions;
+using VelreRia.Activation;
 using VelreRia.Helpers;
 using VelreRia.Models;
 using VelreRia.Services;
@@ -10,7 +11,8 @@ namespace VelreRia.Tests;
 
 /// <summary>
 /// The Settings page's jobs, driven through SettingsViewModel as the page drives it: the page calls
-/// InitializeAsync when shown and its bindings set the view model's properties.
+/// InitializeAsync when shown and its bindings set the view model's properties. The start page the
+/// saved mode leads to and the IoT Hub "Test connection" go through the program's own handler and service.
 /// </summary>
 public class SettingsTests
 {
@@ -109,6 +111,44 @@ public class SettingsTests
         await saved;
 
         Assert.Equal(KioskMode.MixedDesktop, (await ReadStoredAsync()).Mode);
+    }
+
+    [Theory]
+    [InlineData(KioskMode.WebBrowser, typeof(KioskWebViewModel))]
+    [InlineData(KioskMode.MixedDesktop, typeof(KioskDesktopViewModel))]
+    [InlineData(KioskMode.MediaPlayer, typeof(KioskMediaViewModel))]
+    public async Task AKioskStartOpensThePageTheSavedModeNames(KioskMode mode, Type pageViewModel)
+    {
+        await new KioskService(TestProfile.NewSettings()).SaveKioskSettingsAsync(new KioskSettings { Mode = mode });
+        var navigation = new SamplePagesTests.RecordingNavigationService();
+        var handler = new DefaultActivationHandler(navigation, new KioskService(TestProfile.NewSettings()));
+        // The host makes the launch arguments; their constructor is internal.
+        var launch = (Microsoft.UI.Xaml.LaunchActivatedEventArgs)Activator.CreateInstance(typeof(Microsoft.UI.Xaml.LaunchActivatedEventArgs),
+            BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { Windows.ApplicationModel.Activation.ActivationKind.Launch, string.Empty }, null)!;
+
+        Assert.True(handler.CanHandle(launch));
+        await handler.HandleAsync(launch);
+
+        Assert.Equal(pageViewModel.FullName, navigation.PageKey);
+    }
+
+    /// <summary>Settings' "Test connection": the saved connection string, then initialize, connect and test.</summary>
+    [Fact]
+    public async Task TheIoTHubConnectsWithTheSavedConnectionStringAndRefusesAWrongKey()
+    {
+        var kioskService = new KioskService(TestProfile.NewSettings());
+        await CloudStandIn.PairAsync(kioskService);
+        async Task<bool> TestConnectionAsync(string key)
+        {
+            var settings = await kioskService.GetKioskSettingsAsync();
+            settings.IoT.ConnectionString = $"HostName=kiosk-hub.example;SharedAccessKeyName=iothubowner;SharedAccessKey={key}";
+            await kioskService.SaveKioskSettingsAsync(settings);
+            var iotService = new IoTService(kioskService);
+            return await iotService.InitializeAsync() && await iotService.ConnectAsync() && await iotService.TestConnectionAsync();
+        }
+
+        Assert.True(await TestConnectionAsync("vs8RU3fUloeSHxZz2KAzW1I6eCR7ULYGaapiq4bvCEY="));
+        Assert.False(await TestConnectionAsync(Convert.ToBase64String(new byte[32])));
     }
 }
 
