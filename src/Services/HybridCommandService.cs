@@ -54,6 +54,11 @@ public class HybridCommandService : IHybridCommandService
                 _logger.Warning("Hybrid Command Service not initialized - device not paired");
                 return false;
             }
+            // Register Service Bus command callback for real-time processing, before the message
+            // pump starts, so a command already waiting in the queue is run and not just completed
+            _serviceBusService.OnCommandReceived = ExecuteCommandAsync;
+            _logger.Information("Service Bus command callback registered");
+
             // Initialize Service Bus connection
             var serviceBusInitialized = await _serviceBusService.InitializeAsync();
             if (!serviceBusInitialized)
@@ -65,10 +70,6 @@ public class HybridCommandService : IHybridCommandService
             // IoT Hub is optional and disabled by default
             _iotHubEnabled = false;
             _logger.Information("IoT Hub disabled by default");
-
-            // Register Service Bus command callback for real-time processing
-            _serviceBusService.OnCommandReceived = ExecuteCommandAsync;
-            _logger.Information("Service Bus command callback registered");
 
             _isInitialized = true;
             _logger.Information("Hybrid Command Service initialized successfully");
@@ -117,8 +118,8 @@ public class HybridCommandService : IHybridCommandService
     }
 
     /// <summary>
-    /// Errors are logged and not thrown, so a caller such as the connect command still reports
-    /// success even when the hub did not come up.
+    /// Errors are logged and not thrown; a caller such as the connect command reads _iotHubEnabled
+    /// to know whether the hub came up.
     /// </summary>
     public async Task EnableIoTHubAsync(int durationMinutes = 30)
     {
@@ -129,9 +130,8 @@ public class HybridCommandService : IHybridCommandService
             // Enabled only if both initialization and connection succeed; on failure it just logs
             // and the flag stays false, so sending keeps using Service Bus.
             var iotHubInitialized = await _iotService.InitializeAsync();
-            if (iotHubInitialized)
+            if (iotHubInitialized && await _iotService.ConnectAsync())
             {
-                await _iotService.ConnectAsync();
                 _iotHubEnabled = true;
                 
                 // Set up automatic disconnect timer
@@ -145,7 +145,7 @@ public class HybridCommandService : IHybridCommandService
             }
             else
             {
-                _logger.Warning("Failed to initialize IoT Hub");
+                _logger.Warning("Failed to initialize or connect IoT Hub");
             }
         }
         catch (Exception ex)
@@ -380,9 +380,11 @@ public class HybridCommandService : IHybridCommandService
             var delay = 2000; // Default 2 seconds
             if (parameters.TryGetValue("delay", out var delayObj))
             {
-                // A value that does not parse leaves delay at 0, not the 2000 default, because
-                // TryParse writes 0 on failure; the restart then happens almost at once.
-                int.TryParse(delayObj.ToString(), out delay);
+                // A value that does not parse, or a negative one, keeps the 2000 default.
+                if (!int.TryParse(delayObj.ToString(), out delay) || delay < 0)
+                {
+                    delay = 2000;
+                }
             }
             
             // Restart application on background thread to avoid blocking
@@ -579,6 +581,10 @@ public class HybridCommandService : IHybridCommandService
             {
                 _logger.Information("Enabling IoT Hub for {DurationMinutes} minutes", durationMinutes);
                 await EnableIoTHubAsync(durationMinutes);
+                if (!_iotHubEnabled)
+                {
+                    throw new InvalidOperationException("IoT Hub could not be connected");
+                }
                 _logger.Information("IoT Hub enabled successfully for {DurationMinutes} minutes", durationMinutes);
             }
         }

@@ -465,10 +465,9 @@ public partial class KioskService : IKioskService
                     // LanrimexApiClient.GetApiTokenAsync already handles updating isValid when token refresh fails with 401
                     if (!isActive)
                     {
-                        // Any failed refresh marks the pairing invalid here, whatever the reason
-                        // it failed.
-                        pairingData.IsValid = false;
-                        await SavePairingDataAsync(pairingData);
+                        // Reload what GetApiTokenAsync stored: invalid after a 401, unchanged after
+                        // a network or server error.
+                        pairingData = await GetPairingDataAsync() ?? pairingData;
                     }
                     else
                     {
@@ -595,14 +594,14 @@ public partial class KioskService : IKioskService
                         LanrimexApiClient.PostContentTypeEnum.Json);
                 }
             }
-            
-            // Then clear local data
-            await _localSettingsService.SaveSettingAsync<PairingData>(PairingDataKey, null!);
         }
         catch (Exception ex)
         {
             // Continue with local unpairing even if server unpair fails
         }
+
+        // Then clear local data
+        await _localSettingsService.SaveSettingAsync<PairingData>(PairingDataKey, null!);
     }
     
     public async Task ClearCorruptedPairingDataAsync()
@@ -702,6 +701,7 @@ public partial class KioskService : IKioskService
 
             // Download Database to temporary location
             var tempPath = Path.GetTempFileName();
+            File.Delete(tempPath);
             tempPath = Path.ChangeExtension(tempPath, ".db"); 
             
             using var httpClient = new HttpClient();
@@ -1423,12 +1423,11 @@ public partial class KioskService : IKioskService
                 {
                     return false;
                 }
-                // Try to refresh the token
+                // Try to refresh the token; GetApiTokenAsync marks the pairing invalid only when the
+                // refresh is refused with 401, so a network or server error keeps it paired
                 var newToken = await LanrimexApiClient.GetApiTokenAsync(this);
                 if (string.IsNullOrEmpty(newToken))
                 {
-                    tokenData.IsValid = false;
-                    await SavePairingDataAsync(tokenData);
                     return false;
                 }
             }
@@ -1445,11 +1444,9 @@ public partial class KioskService : IKioskService
                 return false;
             }
             
-            // SyncContentAsync already raises ContentSyncCompleted, so the line below makes
-            // listeners receive it twice for this run.
+            // SyncContentAsync raises ContentSyncCompleted itself.
             var syncResult = await SyncContentAsync();
             
-            ContentSyncCompleted?.Invoke(this, syncResult);
             return syncResult;
         }
         catch (Exception ex)

@@ -1,7 +1,9 @@
 using System.Text;
 using System.Text.Json;
 using Microsoft.Azure.ServiceBus;
+using Microsoft.Extensions.Configuration;
 using VelreRia.Contracts.Services;
+using VelreRia.Models;
 using Serilog;
 
 namespace VelreRia.Services;
@@ -20,8 +22,9 @@ public class ServiceBusService : IServiceBusService
     private bool _isInitialized;
     private ServiceBusMessage? _lastReceivedMessage;
     
-    // Service Bus connection configuration
-    private const string ServiceBusConnectionString = "Endpoint=sb://messaging-namespace.example/;SharedAccessKeyName=RootManageSharedAccessKey;SharedAccessKey=YOUR_SHARED_ACCESS_KEY";
+    // Service Bus connection configuration: the ServiceBusConfig section of appsettings.json, so
+    // the namespace key belongs to the installation and is not built into the program.
+    private readonly string? _serviceBusConnectionString;
     
     // Legacy protocol constants
     private const string LEGACY_SESSION_ID = "logs";
@@ -30,7 +33,7 @@ public class ServiceBusService : IServiceBusService
 
     /// <summary>
     /// Both parts are needed: DisconnectAsync clears the flag and the client, and InitializeAsync
-    /// sets the flag only after the handler is registered.
+    /// sets the flag just before the handler is registered.
     /// </summary>
     public bool IsConnected => _isInitialized && _actionsQueueClient != null;
 
@@ -46,9 +49,10 @@ public class ServiceBusService : IServiceBusService
     /// </summary>
     public Func<string, Dictionary<string, object>, string?, int, Task>? OnCommandReceived { get; set; }
 
-    public ServiceBusService(IKioskService kioskService)
+    public ServiceBusService(IKioskService kioskService, IConfiguration configuration)
     {
         _kioskService = kioskService;
+        _serviceBusConnectionString = configuration.GetSection(nameof(ServiceBusConfig)).Get<ServiceBusConfig>()?.ConnectionString;
         _logger = Log.ForContext<ServiceBusService>();
     }
 
@@ -84,14 +88,13 @@ public class ServiceBusService : IServiceBusService
             }
 
             DeviceId = pairingData.KioskInfo.KioskId!;
-            // Path.Combine uses the platform separator, so on Windows a kiosk id "abc" gives
-            // "abc\Actions".
-            ActionsQueue = System.IO.Path.Combine(DeviceId, "Actions");
-            EventsQueue = System.IO.Path.Combine(DeviceId, "Events");
+            // Entity paths always take a forward slash: a kiosk id "abc" gives "abc/Actions".
+            ActionsQueue = $"{DeviceId}/Actions";
+            EventsQueue = $"{DeviceId}/Events";
 
             // Initialize Service Bus clients
-            _actionsQueueClient = new QueueClient(ServiceBusConnectionString, ActionsQueue, ReceiveMode.PeekLock);
-            _eventsQueueClient = new QueueClient(ServiceBusConnectionString, EventsQueue, ReceiveMode.PeekLock);
+            _actionsQueueClient = new QueueClient(_serviceBusConnectionString, ActionsQueue, ReceiveMode.PeekLock);
+            _eventsQueueClient = new QueueClient(_serviceBusConnectionString, EventsQueue, ReceiveMode.PeekLock);
 
             // Register message handler for incoming commands
             var handlerOptions = new MessageHandlerOptions(OnExceptionReceived)
@@ -100,21 +103,23 @@ public class ServiceBusService : IServiceBusService
                 AutoComplete = false
             };
 
-            // The message pump starts here, so messages can be handled before _isInitialized is
-            // set below. MaxConcurrentCalls = 1 processes one command at a time. AutoComplete =
+            // The message pump starts here, so _isInitialized is set first: a command already
+            // waiting in the queue is handled at once, and its reply must find the service
+            // connected. MaxConcurrentCalls = 1 processes one command at a time. AutoComplete =
             // false leaves completion or dead-lettering to OnMessageReceived.
+            _isInitialized = true;
             _actionsQueueClient.RegisterMessageHandler(OnMessageReceived, handlerOptions);
 
             _logger.Information("Service Bus initialized successfully. DeviceId: {DeviceId}, ActionsQueue: {ActionsQueue}", 
                 DeviceId, ActionsQueue);
             _logger.Information("Message handler registered for queue: {ActionsQueue}", ActionsQueue);
 
-            _isInitialized = true;
             return true;
         }
         catch (Exception ex)
         {
             _logger.Error(ex, "Failed to initialize Service Bus Service");
+            _isInitialized = false;
             return false;
         }
     }

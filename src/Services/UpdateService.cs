@@ -74,38 +74,47 @@ public class UpdateService : IUpdateService
             {
                 var errorMsg = $"Failed to get latest version info: {latestResponse.StatusCode}";
                 _logger.LogWarning(errorMsg);
-                return new UpdateCheckResult 
+                var failed = new UpdateCheckResult 
                 { 
                     HasUpdate = false, 
                     CurrentVersion = currentVersion,
                     ErrorMessage = errorMsg,
                     CheckTime = DateTime.UtcNow
                 };
+                SetStatus(UpdateStatus.Error, errorMsg);
+                UpdateCheckCompleted?.Invoke(this, failed);
+                return failed;
             }
             var latestJson = await latestResponse.Content.ReadAsStringAsync();
             _logger.LogInformation("Received blob JSON: {Json}", latestJson);
             var blobInfo = JsonSerializer.Deserialize<BlobUpdateInfo>(latestJson, _jsonOptions);
             if (blobInfo == null)
             {
-                return new UpdateCheckResult 
+                var invalid = new UpdateCheckResult 
                 { 
                     HasUpdate = false, 
                     CurrentVersion = currentVersion,
                     ErrorMessage = "Invalid latest.json format",
                     CheckTime = DateTime.UtcNow
                 };
+                SetStatus(UpdateStatus.Error, invalid.ErrorMessage!);
+                UpdateCheckCompleted?.Invoke(this, invalid);
+                return invalid;
             }
 
             var platform = GetCurrentPlatform();
             if (!blobInfo.Platforms.ContainsKey(platform))
             {
-                return new UpdateCheckResult 
+                var unsupported = new UpdateCheckResult 
                 { 
                     HasUpdate = false, 
                     CurrentVersion = currentVersion,
                     ErrorMessage = $"No update available for platform: {platform}",
                     CheckTime = DateTime.UtcNow
                 };
+                SetStatus(UpdateStatus.Error, unsupported.ErrorMessage!);
+                UpdateCheckCompleted?.Invoke(this, unsupported);
+                return unsupported;
             }
             var platformInfo = blobInfo.Platforms[platform];
 
@@ -292,11 +301,13 @@ public class UpdateService : IUpdateService
         catch (OperationCanceledException)
         {
             _logger.LogInformation("Download was cancelled");
+            SetStatus(UpdateStatus.Idle, "Download cancelled");
             return false;
         }
         catch (Exception ex)
         {
             _logger.LogError(ex, "Error downloading update");
+            SetStatus(UpdateStatus.Error, $"Error: {ex.Message}");
             return false;
         }
     }

@@ -66,7 +66,7 @@ public class WatchKioskService : IWatchKioskService
             
             // With shell execute, Start may return null when no new process is created; that is
             // reported as a failure.
-            var process = Process.Start(processStartInfo);
+            using var process = Process.Start(processStartInfo);
             // Checked only once, right after start. A process that exits a moment later still
             // returns true.
             if (process != null && !process.HasExited)

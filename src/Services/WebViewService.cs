@@ -240,6 +240,7 @@ public class WebViewService : IWebViewService
         {
             // Restrict navigation and popup windows for kiosk security
             _webView.CoreWebView2.NewWindowRequested += OnNewWindowRequested;
+            _webView.CoreWebView2.NavigationStarting += OnCoreWebView2NavigationStarting;
 
             // Configure WebView2 settings for kiosk environment
             var settings = _webView.CoreWebView2.Settings;

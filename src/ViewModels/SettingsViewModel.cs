@@ -2385,8 +2385,8 @@ public partial class SettingsViewModel : ObservableRecipient
                 return null;
             }
 
-            // Decode payload (second part)
-            var payload = parts[1];
+            // Decode payload (second part), converting base64url characters to standard base64
+            var payload = parts[1].Replace('-', '+').Replace('_', '/');
             
             // Add padding if needed for Base64 decoding
             var padding = 4 - (payload.Length % 4);

@@ -311,6 +311,8 @@ public sealed partial class PairingDialog : ContentDialog
                                         {
                                             var writer = stream.AsStreamForWrite();
                                             writer.Write(pngBytes, 0, pngBytes.Length);
+                                            // The wrapper buffers writes, so flush them into the stream.
+                                            writer.Flush();
                                             // The stream is rewound after writing, otherwise
                                             // SetSource would read from the end and load nothing.
                                             stream.Seek(0);

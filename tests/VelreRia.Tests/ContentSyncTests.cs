@@ -58,7 +58,7 @@ public class ContentSyncTests
         // The startup sync first asks the stand-in's connectivity check, then syncs.
         Assert.True(await kioskService.PerformStartupSyncAsync());
 
-        Assert.Equal(new[] { "started", "completed True", "completed True" }, events);
+        Assert.Equal(new[] { "started", "completed True" }, events);
         var mediaFolder = (await ProfileService.GetMediaFolderAsync()).Path;
         Assert.Equal(File.ReadAllText(Path.Combine(cloudFolder, "Media", "playlist.wpl")), File.ReadAllText(Path.Combine(mediaFolder, "playlist.wpl")));
         Assert.True(File.Exists(Path.Combine(mediaFolder, "first.png")));

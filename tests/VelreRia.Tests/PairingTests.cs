@@ -1,3 +1,4 @@
+using VelreRia.Models;
 using VelreRia.Services;
 
 namespace VelreRia.Tests;
@@ -69,5 +70,17 @@ public class PairingTests
 
         var stored = await kioskService.GetPairingDataAsync();
         Assert.False(stored!.IsValid);
+    }
+
+    [Fact]
+    public async Task UnpairClearsTheLocalPairingEvenWhenTheServerUnpairThrows()
+    {
+        var kioskService = new KioskService(TestProfile.NewSettings());
+        // A legacy pairing goes through the server unpair, whose token lookup throws here: no App host runs.
+        await kioskService.SavePairingDataAsync(new PairingData { AccessToken = "token", PairingLicense = "licence", IsValid = true });
+
+        await kioskService.UnpairKioskAsync();
+
+        Assert.Null(await kioskService.GetPairingDataAsync());
     }
 }

@@ -2,6 +2,7 @@ using System.Text;
 using System.Text.Json;
 using Microsoft.Azure.ServiceBus;
 using Microsoft.Azure.ServiceBus.Core;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging.Abstractions;
 using VelreRia.Services;
 
@@ -23,7 +24,7 @@ public class RemoteCommandTests : IAsyncLifetime
         var (kioskService, cloudFolder) = await ContentSyncTests.PairedKioskAsync();
         _kioskId = (await kioskService.GetPairingDataAsync())!.KioskInfo.KioskId;
         ContentSyncTests.PublishPlaylist(cloudFolder);
-        _commands = new HybridCommandService(new IoTService(kioskService), new ServiceBusService(kioskService), kioskService, new UpdateService(NullLogger<UpdateService>.Instance));
+        _commands = new HybridCommandService(new IoTService(kioskService), new ServiceBusService(kioskService, new ConfigurationBuilder().AddJsonFile(Path.Combine(AppContext.BaseDirectory, "appsettings.json")).Build()), kioskService, new UpdateService(NullLogger<UpdateService>.Instance));
         Assert.True(await _commands.InitializeAsync());
     }
 

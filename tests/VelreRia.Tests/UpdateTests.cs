@@ -1,6 +1,7 @@
 using System.Security.Cryptography;
 using System.Text.Json;
 using Microsoft.Extensions.Logging.Abstractions;
+using VelreRia.Models;
 using VelreRia.Services;
 
 namespace VelreRia.Tests;
@@ -36,6 +37,21 @@ public class UpdateTests
         Assert.Equal(expected, result.HasUpdate);
         Assert.Equal(published, result.AvailableVersion);
         Assert.Equal(expected, result.UpdateInfo?.Version == published);
+    }
+
+    [Fact]
+    public async Task ACheckThatCannotReadTheFeedEndsInErrorAndReportsCompletion()
+    {
+        File.Delete(Path.Combine(CloudStandIn.UpdatesFolder, "versions", "latest.json"));
+        var service = new UpdateService(NullLogger<UpdateService>.Instance);
+        UpdateCheckResult? completed = null;
+        service.UpdateCheckCompleted += (_, result) => completed = result;
+
+        var result = await service.CheckForUpdatesAsync();
+
+        Assert.NotNull(result.ErrorMessage);
+        Assert.Equal(UpdateStatus.Error, service.CurrentStatus);
+        Assert.Same(result, completed);
     }
 
     [Theory]
