@@ -463,17 +463,9 @@ public partial class KioskService : IKioskService
                     
                     
                     // LanrimexApiClient.GetApiTokenAsync already handles updating isValid when token refresh fails with 401
-                    if (!isActive)
-                    {
-                        // Reload what GetApiTokenAsync stored: invalid after a 401, unchanged after
-                        // a network or server error.
-                        pairingData = await GetPairingDataAsync() ?? pairingData;
-                    }
-                    else
-                    {
-                        // Reload updated pairing data after refresh (GetApiTokenAsync may have updated it)
-                        pairingData = await GetPairingDataAsync();
-                    }
+                    // Reload what it stored: the renewed token, invalid after a 401, or unchanged
+                    // after a network or server error.
+                    pairingData = await GetPairingDataAsync();
                 }
                 else
                 {

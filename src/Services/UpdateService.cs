@@ -74,47 +74,20 @@ public class UpdateService : IUpdateService
             {
                 var errorMsg = $"Failed to get latest version info: {latestResponse.StatusCode}";
                 _logger.LogWarning(errorMsg);
-                var failed = new UpdateCheckResult 
-                { 
-                    HasUpdate = false, 
-                    CurrentVersion = currentVersion,
-                    ErrorMessage = errorMsg,
-                    CheckTime = DateTime.UtcNow
-                };
-                SetStatus(UpdateStatus.Error, errorMsg);
-                UpdateCheckCompleted?.Invoke(this, failed);
-                return failed;
+                return CheckFailed(currentVersion, errorMsg);
             }
             var latestJson = await latestResponse.Content.ReadAsStringAsync();
             _logger.LogInformation("Received blob JSON: {Json}", latestJson);
             var blobInfo = JsonSerializer.Deserialize<BlobUpdateInfo>(latestJson, _jsonOptions);
             if (blobInfo == null)
             {
-                var invalid = new UpdateCheckResult 
-                { 
-                    HasUpdate = false, 
-                    CurrentVersion = currentVersion,
-                    ErrorMessage = "Invalid latest.json format",
-                    CheckTime = DateTime.UtcNow
-                };
-                SetStatus(UpdateStatus.Error, invalid.ErrorMessage!);
-                UpdateCheckCompleted?.Invoke(this, invalid);
-                return invalid;
+                return CheckFailed(currentVersion, "Invalid latest.json format");
             }
 
             var platform = GetCurrentPlatform();
             if (!blobInfo.Platforms.ContainsKey(platform))
             {
-                var unsupported = new UpdateCheckResult 
-                { 
-                    HasUpdate = false, 
-                    CurrentVersion = currentVersion,
-                    ErrorMessage = $"No update available for platform: {platform}",
-                    CheckTime = DateTime.UtcNow
-                };
-                SetStatus(UpdateStatus.Error, unsupported.ErrorMessage!);
-                UpdateCheckCompleted?.Invoke(this, unsupported);
-                return unsupported;
+                return CheckFailed(currentVersion, $"No update available for platform: {platform}");
             }
             var platformInfo = blobInfo.Platforms[platform];
 
@@ -777,6 +750,24 @@ public class UpdateService : IUpdateService
     private string GetCurrentPlatform()
     {
         return Environment.Is64BitProcess ? "win-x64" : "win-x86";
+    }
+
+    /// <summary>
+    /// Ends a check that could not read the feed: status Error, and the result also goes to
+    /// UpdateCheckCompleted.
+    /// </summary>
+    private UpdateCheckResult CheckFailed(string currentVersion, string errorMessage)
+    {
+        var result = new UpdateCheckResult
+        {
+            HasUpdate = false,
+            CurrentVersion = currentVersion,
+            ErrorMessage = errorMessage,
+            CheckTime = DateTime.UtcNow
+        };
+        SetStatus(UpdateStatus.Error, errorMessage);
+        UpdateCheckCompleted?.Invoke(this, result);
+        return result;
     }
 
     private void SetStatus(UpdateStatus status, string message)
