@@ -4,8 +4,8 @@ namespace VelreRia.Helpers;
 
 /// <summary>
 /// What a dashboard tile does, by its Type (the names of TileType, matched ignoring case as
-/// KioskDashboardViewModel.FormatTilePath does) and its Command: a Browser tile opens the web
-/// address in Command in the desktop's frame; an RSSReader tile shows the newest item of the feed
+/// KioskDashboardViewModel.GetTileBackgroundImage does) and its Command: a Browser tile opens the
+/// web address in Command in the desktop's frame; an RSSReader tile shows the newest item of the feed
 /// whose address is in Command. Any other type, or a Command that is not an http(s) address, does
 /// nothing.
 /// </summary>

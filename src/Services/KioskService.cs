@@ -740,11 +740,11 @@ public partial class KioskService : IKioskService
                 // Check if Apps table exists in the downloaded database
                 var checkTableCommand = connection.CreateCommand();
                 checkTableCommand.CommandText = "SELECT name FROM sqlite_master WHERE type='table' AND name='Apps'";
-                var apsTableExists = await checkTableCommand.ExecuteScalarAsync();
+                var appsTableExists = await checkTableCommand.ExecuteScalarAsync();
                 
                 // A downloaded database with no Apps table leaves the local Apps table untouched
                 // and counts as success.
-                if (apsTableExists == null)
+                if (appsTableExists == null)
                 {
                     return true; // Not an error, just no apps to sync
                 }

@@ -118,7 +118,7 @@ namespace VelreRia.ViewModels
             };
         }
 
-        public Microsoft.UI.Xaml.Media.ImageSource FormatTilePath(string? tileType, Microsoft.UI.Xaml.Media.ImageSource? tileBackgroundImage)
+        public Microsoft.UI.Xaml.Media.ImageSource GetTileBackgroundImage(string? tileType, Microsoft.UI.Xaml.Media.ImageSource? tileBackgroundImage)
         {
             if (tileType?.ToLower() == "rssreader")
             {

@@ -71,7 +71,7 @@ public sealed partial class KioskDashboardPage : Page
         Tiles.Clear();
         foreach (var tile in tiles)
         {
-            tile.TileBackgroundImage = ViewModel.FormatTilePath(tile.Type, tile.TileBackgroundImage);
+            tile.TileBackgroundImage = ViewModel.GetTileBackgroundImage(tile.Type, tile.TileBackgroundImage);
             if (tile.IsIconImage)
             {
                 tile.TileIconImage = TileBackgroundConverter.LoadImage(tile.TileIcon);
@@ -94,7 +94,7 @@ public sealed partial class KioskDashboardPage : Page
         {
             foreach (var tile in Tiles)
             {
-                tile.TileBackgroundImage = ViewModel.FormatTilePath(tile.Type, tile.TileBackgroundImage);
+                tile.TileBackgroundImage = ViewModel.GetTileBackgroundImage(tile.Type, tile.TileBackgroundImage);
             }
         });
     }
