@@ -96,7 +96,7 @@ public partial class KioskService : IKioskService
     {
         try
         {
-            // Garantir que o intervalo seja pelo menos 1 segundo
+            // Make sure the interval is at least 1 second
             var safeInterval = Math.Max(1, intervalSeconds);
             // Allows ten extra polls beyond the expiry window. Example: with a 600-second expiry
             // and a 5-second interval the limit is 600 / 5 + 10 = 130 attempts. The elapsed-time

@@ -215,7 +215,7 @@ public class UpdateService : IUpdateService
                 await fileStream.WriteAsync(buffer, 0, bytesRead, _cancellationTokenSource.Token);
                 downloadedBytes += bytesRead;
 
-                // Improved progress calculation - only report every 1% or every 2 seconds
+                // Progress calculation - only report every 1% or every 2 seconds
                 var progressPercentage = totalBytes > 0 ? (int)((downloadedBytes * 100) / totalBytes) : 0;
                 var currentTime = DateTime.UtcNow;
                 

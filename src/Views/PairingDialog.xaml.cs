@@ -28,7 +28,7 @@ public sealed partial class PairingDialog : ContentDialog
     private BitmapImage? _qrCodeImage;
     private bool _isLoading = true;
 
-    // HasUserCode и HasQrCode вычисляются на основе своих свойств
+    // HasUserCode and HasQrCode are computed from their own properties
     public bool HasUserCode => !string.IsNullOrEmpty(UserCode);
     public bool HasQrCode => QrCodeImage != null;
 

@@ -46,7 +46,9 @@ public interface IServiceBusService
     Task DeadLetterCommandAsync(string messageId, string reason);
     
     /// <summary>
-    /// Callback invoked when a command is received from the cloud
+    /// Callback invoked when a command is received from the cloud. The callback receives the action
+    /// name, optional parameters, a session id and a protocol version, in the same order
+    /// SendEventAsync takes them for the reply.
     /// </summary>
     Func<string, Dictionary<string, object>?, string, int, Task>? OnCommandReceived { get; set; }
     
@@ -59,9 +61,5 @@ public interface IServiceBusService
     /// Queue names
     /// </summary>
     string ActionsQueue { get; }
-    /// <summary>
-    /// The callback receives the action name, optional parameters, a session id and a protocol
-    /// version, in the same order SendEventAsync takes them for the reply.
-    /// </summary>
     string EventsQueue { get; }
 }
