@@ -77,13 +77,11 @@ public partial class KioskService : IKioskService
 
             var url = "https://api.kioskcloud.example/v1/account/device/authorize";
             
-            var response = await LanrimexApiClient.PostAsync<DeviceCodeResponse>(
+            return await LanrimexApiClient.PostAsync<DeviceCodeResponse>(
                 url,
                 authenticationHeaderValue: null, // Anonymous endpoint
                 content: request,
                 LanrimexApiClient.PostContentTypeEnum.Json);
-
-            return response;
         }
         catch (Exception ex)
         {
@@ -169,7 +167,6 @@ public partial class KioskService : IKioskService
                     };
 
                     var url = "https://api.kioskcloud.example/v1/account/token";
-                    var requestJson = JsonSerializer.Serialize(request);
                     
                     // Use manual HTTP request to get the raw response
                     var rawResponse = await PostAsyncWithErrorHandling(url, request);
@@ -316,11 +313,10 @@ public partial class KioskService : IKioskService
             request.Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json");
             
             var response = await client.SendAsync(request);
-            var responseContent = await response.Content.ReadAsStringAsync();
             
             // Null is returned only when the request itself throws. An empty string can still come
             // back from a successful call.
-            return responseContent;
+            return await response.Content.ReadAsStringAsync();
         }
         catch (Exception ex)
         {
@@ -480,7 +476,7 @@ public partial class KioskService : IKioskService
             }
 
             // Create response with OAuth data
-            var response = new PairingStatusResponse
+            return new PairingStatusResponse
             {
                 IsPaired = pairingData.IsPaired,
                 IsActive = isActive,
@@ -491,8 +487,6 @@ public partial class KioskService : IKioskService
                 GroupId = pairingData.GroupId,
                 PairedAt = pairingData.PairedDate
             };
-
-            return response;
         }
         catch (Exception ex)
         {
@@ -1048,8 +1042,7 @@ public partial class KioskService : IKioskService
             var pairingData = await GetPairingDataAsync();
             if (pairingData == null)
             {
-                var errorMsg = "No pairing data available";
-                return (false, errorMsg);
+                return (false, "No pairing data available");
             }
             
             
@@ -1057,22 +1050,20 @@ public partial class KioskService : IKioskService
             // download fails with a message.
             if (settings.ContentSync.UseServerlessSync)
             {
-                // Phase 2: Direct blob storage access
+                // Direct blob storage access
                 playlistUrl = await GetPlaylistUrlAsync();
             }
             else
             {
-                // Phase 3: Backend API mediation is not available
-                var errorMsg = "API mode not yet implemented";
-                return (false, errorMsg);
+                // Backend API mediation is not available
+                return (false, "API mode not yet implemented");
             }
             
             // An empty URL means the pairing data had no instance id, or the URL could not be
             // built.
             if (string.IsNullOrEmpty(playlistUrl))
             {
-                var errorMsg = "Failed to get playlist URL - URL is empty";
-                return (false, errorMsg);
+                return (false, "Failed to get playlist URL - URL is empty");
             }
             
             
@@ -1100,7 +1091,6 @@ public partial class KioskService : IKioskService
             else
             {
                 var errorContent = await response.Content.ReadAsStringAsync();
-                var headers = string.Join(", ", response.Headers.Select(h => $"{h.Key}: {string.Join(", ", h.Value)}"));
                 
                 // Create a detailed error message for the user
                 var errorMessage = $"{(int)response.StatusCode} {response.StatusCode}";
@@ -1259,8 +1249,7 @@ public partial class KioskService : IKioskService
             }
             
             var mediaBaseUrl = settings.ContentSync.BlobStorageBaseUrl;
-            var playlistUrl = $"{mediaBaseUrl}/{instanceId}/{groupId}/Media/playlist.wpl";
-            return playlistUrl;
+            return $"{mediaBaseUrl}/{instanceId}/{groupId}/Media/playlist.wpl";
         }
         catch (Exception ex)
         {
@@ -1287,8 +1276,7 @@ public partial class KioskService : IKioskService
     {
         // Save playlist to shared media folder
         var mediaFolder = await ProfileService.GetMediaFolderAsync();
-        var playlistPath = Path.Combine(mediaFolder!.Path, "playlist.wpl");
-        return playlistPath;
+        return Path.Combine(mediaFolder!.Path, "playlist.wpl");
     }
 
     private async Task<int> GetCurrentGroupIdFromApiAsync(string instanceId, string kioskId, string accessToken)
@@ -1437,9 +1425,7 @@ public partial class KioskService : IKioskService
             }
             
             // SyncContentAsync raises ContentSyncCompleted itself.
-            var syncResult = await SyncContentAsync();
-            
-            return syncResult;
+            return await SyncContentAsync();
         }
         catch (Exception ex)
         {
@@ -1458,8 +1444,7 @@ public partial class KioskService : IKioskService
             // Connectivity is judged by a successful response from this public site within 10
             // seconds. A blocked or slow route counts as offline.
             var response = await client.GetAsync("https://www.google.com");
-            var isConnected = response.IsSuccessStatusCode;
-            return isConnected;
+            return response.IsSuccessStatusCode;
         }
         catch (Exception ex)
         {

@@ -199,13 +199,12 @@ public class ServiceBusService : IServiceBusService
             // Use provided sessionId or fallback to "logs"
             var messageSessionId = sessionId ?? LEGACY_SESSION_ID;
 
-            if (requestedProtocolVersion < 2)
+            if (requestedProtocolVersion < MODERN_PROTOCOL_VERSION)
             {
                 // LEGACY PROTOCOL: Old LanrimexInterface format
                 
                 // Empty body per v1 spec
-                var emptyBody = "";
-                message = new Message(Encoding.UTF8.GetBytes(emptyBody))
+                message = new Message(Encoding.UTF8.GetBytes(""))
                 {
                     MessageId = Guid.NewGuid().ToString(),
                     SessionId = messageSessionId,
@@ -479,7 +478,7 @@ public class ServiceBusService : IServiceBusService
             _logger.Information("Service Bus command received: {Action}", action);
 
             // Extract protocol version from MessageProperties (legacy LanrimexInterface uses this)
-            var protocolVersion = 1; // Default to legacy protocol
+            var protocolVersion = LEGACY_PROTOCOL_VERSION; // Default to legacy protocol
             // A missing or non-integer "Version" keeps v1. The version is passed on so the reply
             // can use the same protocol.
             if (message.UserProperties.ContainsKey("Version"))

@@ -294,8 +294,7 @@ public class UpdateService : IUpdateService
 
             var platform = GetCurrentPlatform();
             var platformInfo = updateInfo.SupportedPlatforms[platform];
-            var tempDir = _tempDirectory;
-            var downloadPath = Path.Combine(tempDir, $"update-{updateInfo.Version}-{platform}.zip");
+            var downloadPath = Path.Combine(_tempDirectory, $"update-{updateInfo.Version}-{platform}.zip");
 
             _logger.LogInformation("Looking for downloaded file at: {Path}", downloadPath);
             

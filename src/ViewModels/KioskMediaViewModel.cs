@@ -33,7 +33,7 @@ namespace VelreRia.ViewModels
         {
             try
             {
-                var mainWindow = App.MainWindow as Microsoft.UI.Xaml.Window;
+                var mainWindow = App.MainWindow;
                 var frame = mainWindow?.Content as Microsoft.UI.Xaml.Controls.Frame;
                 // Acts only when the main window's frame currently shows KioskMediaPage; on any
                 // other page the event is ignored.
@@ -57,7 +57,7 @@ namespace VelreRia.ViewModels
             // ends up.
             try
             {
-                var mainWindow = App.MainWindow as Microsoft.UI.Xaml.Window;
+                var mainWindow = App.MainWindow;
                 var frame = mainWindow?.Content as Microsoft.UI.Xaml.Controls.Frame;
                 if (frame?.Content is VelreRia.Views.KioskMediaPage mediaPage)
                 {

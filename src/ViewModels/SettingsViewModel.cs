@@ -1426,15 +1426,12 @@ public partial class SettingsViewModel : ObservableRecipient
             var macAddress = GetMacAddress();
 
             // Combine hardware identifiers for standardized format
-            var fingerprintString = $"CPU:{cpuInfo}|MB:{motherboardInfo}|MAC:{macAddress}";
-            
-            return fingerprintString;
+            return $"CPU:{cpuInfo}|MB:{motherboardInfo}|MAC:{macAddress}";
         }
         catch (Exception)
         {
             // Fallback to computer name and processor count if hardware detection fails
-            var fallback = $"HW-{Environment.MachineName}-{Environment.ProcessorCount}";
-            return fallback;
+            return $"HW-{Environment.MachineName}-{Environment.ProcessorCount}";
         }
     }
 
@@ -1574,8 +1571,7 @@ public partial class SettingsViewModel : ObservableRecipient
                     details.Add($"Hardware Fingerprint: {pairingData.HardwareFingerprint}");
                 }
                 
-                var detailsText = string.Join(Environment.NewLine, details);
-                PairingDetailsText = detailsText;
+                PairingDetailsText = string.Join(Environment.NewLine, details);
             }
             else
             {
@@ -2361,9 +2357,7 @@ public partial class SettingsViewModel : ObservableRecipient
 
             // Default serializer options match names case-sensitively, so response fields must
             // match KioskDataResponse's property names or attributes.
-            var response = System.Text.Json.JsonSerializer.Deserialize<KioskDataResponse>(jsonResponse);
-
-            return response;
+            return System.Text.Json.JsonSerializer.Deserialize<KioskDataResponse>(jsonResponse);
         }
         catch (Exception)
         {
@@ -2402,9 +2396,7 @@ public partial class SettingsViewModel : ObservableRecipient
             var payloadBytes = Convert.FromBase64String(payload);
             var payloadJson = System.Text.Encoding.UTF8.GetString(payloadBytes);
 
-            var claims = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, object>>(payloadJson);
-            
-            return claims;
+            return System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, object>>(payloadJson);
         }
         catch (Exception)
         {
@@ -2422,13 +2414,12 @@ public partial class SettingsViewModel : ObservableRecipient
             // QR code generation is CPU-bound; run it off the UI thread to avoid
             // yielding/awaiting a dispatcher continuation which can be lost during
             // window restoration on resume.
-            var qrData = fullUrl;
             await Task.Run(() =>
             {
                 using var qrGenerator = new QRCoder.QRCodeGenerator();
                 // ECC level Q lets a scanner recover the code with about a quarter of it damaged
                 // or covered.
-                using var qrCodeData = qrGenerator.CreateQrCode(qrData, QRCoder.QRCodeGenerator.ECCLevel.Q);
+                using var qrCodeData = qrGenerator.CreateQrCode(fullUrl, QRCoder.QRCodeGenerator.ECCLevel.Q);
                 // PngByteQRCode gives the PNG that QRCode drew through System.Drawing, on every platform.
                 using var qrCode = new QRCoder.PngByteQRCode(qrCodeData);
                 // Draws 20 pixels per module, so the PNG size grows with the URL length.
@@ -2467,12 +2458,11 @@ public partial class SettingsViewModel : ObservableRecipient
         try
         {
             var folder = await Services.ProfileService.GetBaseFolderAsync();
-            var path = folder.Path;
             // A folder path opens in Explorer only with UseShellExecute set. In .NET it defaults
             // to false.
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
             {
-                FileName = path,
+                FileName = folder.Path,
                 UseShellExecute = true
             });
         }

@@ -376,9 +376,7 @@ public sealed partial class PairingDialog : ContentDialog
             var json = System.Text.Encoding.UTF8.GetString(bytes);
             // Claim values deserialize as JsonElement, which is why callers convert them with
             // ToString and, for the group id, int.TryParse.
-            var claims = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, object?>>(json);
-
-            return claims;
+            return System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, object?>>(json);
         }
         catch
         {
